@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using System.Collections;
+using Random = UnityEngine.Random;
+
+/// <summary>
+/// Plays "fire1" to "fire5" in random order, each for its length in lengthOfEachAnimation.
+/// </summary>
+public class FireAnimator : MonoBehaviour
+{
+    public int currentAnimation;
+
+    public List<Sprite> gizmoSprites;
+
+    private Animator animator;
+
+    private SpriteRenderer spriteRenderer;
+
+    public float whenToStart;
+    private float currentTime;
+
+    List<string> defaultAnimation = new List<string>();
+
+    public List<float> lengthOfEachAnimation = new List<float>();
+
+    void OnDrawGizmos()
+    {
+        if (!spriteRenderer)
+        {
+            spriteRenderer = transform.GetComponent<SpriteRenderer>();
+        }
+        // Editor preview; gizmoSprites needs an entry at currentAnimation.
+        spriteRenderer.sprite = gizmoSprites[currentAnimation];
+    }
+
+    void Start()
+    {
+        spriteRenderer = transform.GetComponent<SpriteRenderer>();
+        animator = transform.GetComponent<Animator>();
+        defaultAnimation.Add("fire1");
+        defaultAnimation.Add("fire2");
+        defaultAnimation.Add("fire3");
+        defaultAnimation.Add("fire4");
+        defaultAnimation.Add("fire5");
+    }
+
+    void OnEnable()
+    {
+        // Restarts on every enable; the wait outlasts Start, which fills the animator and the clip
+        // names.
+        StartCoroutine(delayStart(whenToStart));
+    }
+
+    void Update()
+    {
+    }
+
+    IEnumerator waitForAnimationEnd(float wait)
+    {
+        yield return new WaitForSeconds(wait);
+        // Range excludes the maximum, giving 0 to 3; a repeat steps up one, so the clip always
+        // changes.
+        int index = UnityEngine.Random.Range(0, defaultAnimation.Count - 1);
+        if (index == currentAnimation)
+            index++;
+        currentAnimation = index;
+        animator.Play(defaultAnimation[currentAnimation]);
+        currentTime = lengthOfEachAnimation[currentAnimation];
+        StartCoroutine(waitForAnimationEnd(currentTime));
+    }
+
+    IEnumerator delayStart(float wait)
+    {
+        yield return new WaitForSeconds(wait);
+        animator.Play(defaultAnimation[currentAnimation]);
+        StartCoroutine(waitForAnimationEnd(lengthOfEachAnimation[currentAnimation]));
+    }
+
+    public void SwitchAnimation()
+    {
+    }
+}

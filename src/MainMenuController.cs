@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Common base so SwitchStateButton can toggle any menu panel.
+/// </summary>
+public class MainMenuController : MonoBehaviour {
+}

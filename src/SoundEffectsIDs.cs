@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// No members; it adds only a component type.
+/// </summary>
+public class SoundEffectsIDs : MonoBehaviour {
+}

@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class ToggleButton : MonoBehaviour {
+
+    public ToggleButtonController.ToggleButtonType type;
+
+    public Sprite ActivatedSprite;
+    public Sprite notActivatedSprite;
+
+    private ToggleButtonController controller;
+    private SpriteRenderer spriteRenderer;
+
+    /// <summary>
+    /// Renderer is fetched in Awake so SetState works when the controller initializes it from
+    /// another Start.
+    /// </summary>
+    public void Awake() {
+        spriteRenderer = GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
+    }
+
+    public void Initialize(ToggleButtonController controller) {
+        this.controller = controller;
+    }
+
+    public void SetState(bool state) {
+        if (state) {
+            spriteRenderer.sprite = ActivatedSprite;
+        }
+        else if (!state) {
+            spriteRenderer.sprite = notActivatedSprite;
+        }
+    }
+
+    /// <summary>
+    /// Initialize must have been called before a tap, otherwise controller is null.
+    /// </summary>
+    public void OnMouseDown() {
+        controller.ButtonTapped(type);
+        SoundManager.Instance.PlayClip("menu_gui", SoundGroup.GROUP.Other);
+    }
+
+}
