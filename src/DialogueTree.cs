@@ -1837,7 +1837,7 @@ public class DialogueTree : MonoBehaviour
                      color = currentConversation.nodes[currentNode].SpecialEffect ? Color.white : (playerTalking ? playerColor : npc.npcColor),
                      player = playerTalking,
                      textID = currentConversation.nodes[currentNode].textID,
-                     mood = currentConversation.nodes[currentNode].mood == DialogueAnimator.Mood.Nothing ? currentMood : currentConversation.nodes[currentNode].mood
+                     mood = currentConversation.nodes[currentNode].mood == DialogueAnimator.Mood.None ? currentMood : currentConversation.nodes[currentNode].mood
                  }
             ),
         };
@@ -1893,7 +1893,7 @@ public class DialogueTree : MonoBehaviour
                                     color = (currentConversation.nodes[i].seen ? Color.grey : playerColor),
                                     player = true,
                                     textID = currentConversation.nodes[i].textID,
-                                    mood = currentConversation.nodes[i].mood == DialogueAnimator.Mood.Nothing ? currentMood : currentConversation.nodes[i].mood
+                                    mood = currentConversation.nodes[i].mood == DialogueAnimator.Mood.None ? currentMood : currentConversation.nodes[i].mood
                                 }
                             )
                         )
@@ -1934,7 +1934,7 @@ public class DialogueTree : MonoBehaviour
             // The mood of the node being left becomes the carried mood, unless it is Nothing. This
             // is what GetDialogue falls back to for nodes without their own mood.
             var m = currentConversation.nodes[currentNode].mood;
-            if(m != DialogueAnimator.Mood.Nothing)
+            if(m != DialogueAnimator.Mood.None)
                 currentMood = m;
 
             currentConversation.nodes[choice].seen = true;
@@ -2082,7 +2082,7 @@ public class DialogueTree : MonoBehaviour
         /// <summary>
         /// Nothing means "keep the carried mood" rather than a mood of its own.
         /// </summary>
-        public DialogueAnimator.Mood mood = DialogueAnimator.Mood.Nothing;
+        public DialogueAnimator.Mood mood = DialogueAnimator.Mood.None;
         /// <summary>
         /// Makes the same side speak this line as the previous one; see GetDialogue.
         /// </summary>

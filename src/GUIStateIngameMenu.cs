@@ -96,7 +96,10 @@ public class GUIStateIngameMenu : GUIState {
             if (notebook.picture1 && notebook.picture2 && notebook.picture3 && notebook.picture4) {
                 // The ending action fires on every resume while all four pictures are set, not
                 // just the first.
-                afterAllFourPicturesInAction.Triggered();
+                Action.ActionData data = new Action.ActionData();
+                data.Add("player", player);
+                data.Add("gameobject", gameObject);
+                afterAllFourPicturesInAction.Triggered(data);
             }
 		    // The hint is cleared before the state change, because leaving this state runs Exit
 		    // and unpauses the game.

@@ -26,6 +26,7 @@ public class NotebookNote : PickUp
             {
                 nodeContainer.GetComponent<NodeContainer>().SetTextId(textID);
                 notebook.Add(nodeContainer, text, textID);
+                GameObject.FindGameObjectWithTag("Player").GetComponent<Player>().PlayerInventory.AddClue(textID);
             }
             
             // Set even when no container is given, so a later call adds nothing.

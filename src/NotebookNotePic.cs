@@ -29,6 +29,7 @@ public class NotebookNotePic : GameEvent
             {
                 nodeContainer.GetComponent<NodeContainer>().SetTextId(textID);
                 notebook.AddWithPicture(nodeContainer, text, tex, textID);
+                GameObject.FindGameObjectWithTag("Player").GetComponent<Player>().PlayerInventory.AddClue(textID);
             }
 
             // Set even without a container, so a later call adds nothing.
