@@ -1,0 +1,58 @@
+// Stand-in for Unity's engine: Animator keeps its parameters and state, Animation its playing clip; nothing moves.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Animator : Behaviour
+    {
+        readonly Dictionary<string, object> values = new Dictionary<string, object>();
+
+        // The host prints these: the parameters set so far (triggers stay set) and the state last played.
+        public IReadOnlyDictionary<string, object> Parameters => values;
+        public string CurrentState { get; private set; }
+
+        public void SetBool(string name, bool value) => values[name] = value;
+        public bool GetBool(string name) => values.TryGetValue(name, out object v) && v is bool b && b;
+        public void SetTrigger(string name) => values[name] = true;
+        public void ResetTrigger(string name) => values[name] = false;
+        public void SetFloat(string name, float value) => values[name] = value;
+        public float GetFloat(string name) => values.TryGetValue(name, out object v) && v is float f ? f : 0f;
+        public void SetInteger(string name, int value) => values[name] = value;
+        public int GetInteger(string name) => values.TryGetValue(name, out object v) && v is int i ? i : 0;
+        public void Play(string stateName, int layer = -1) => CurrentState = stateName;
+    }
+
+    public class AnimationClip : Object
+    {
+        public float length = 1f;
+    }
+
+    public class Animation : Behaviour
+    {
+        public AnimationClip clip;
+        readonly Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
+        string playing;
+        float started, length;
+
+        public bool isPlaying => playing != null && Time.time - started < length;
+        public string PlayingClip => isPlaying ? playing : null;
+
+        public void AddClip(AnimationClip clip, string newName) => clips[newName] = clip;
+        public AnimationClip GetClip(string name) =>
+            clips.TryGetValue(name, out AnimationClip c) ? c : clip != null && clip.name == name ? clip : null;
+
+        public bool Play() => clip != null && Play(clip.name);
+        public bool Play(string name)
+        {
+            AnimationClip c = GetClip(name);
+            if (c == null) return false;
+            playing = name;
+            length = c.length;
+            started = Time.time;
+            return true;
+        }
+        public void Stop() => playing = null;
+
+        void OnDisable() => Stop();
+    }
+}
