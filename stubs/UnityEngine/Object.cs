@@ -164,6 +164,7 @@ namespace UnityEngine
             {
                 Type t = f.FieldType, e = Element(t);
                 object v = f.GetValue(o);
+                if (v == null && t == typeof(string)) f.SetValue(o, "");
                 if (v == null && (e != null || SerialClass(t)))
                     f.SetValue(o, v = t.IsArray ? Array.CreateInstance(e, 0) : New(t));
                 if (v != null && e != null && SerialClass(e))
