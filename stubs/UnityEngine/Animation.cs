@@ -30,16 +30,15 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         public AnimationClip clip;
-        readonly Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
-        string playing;
-        float started, length;
+        List<AnimationClip> clips = new List<AnimationClip>();
+        [System.NonSerialized] string playing;
+        [System.NonSerialized] float started, length;
 
         public bool isPlaying => playing != null && Time.time - started < length;
         public string PlayingClip => isPlaying ? playing : null;
 
-        public void AddClip(AnimationClip clip, string newName) => clips[newName] = clip;
-        public AnimationClip GetClip(string name) =>
-            clips.TryGetValue(name, out AnimationClip c) ? c : clip != null && clip.name == name ? clip : null;
+        public void AddClip(AnimationClip clip, string newName) => clips.Add(new AnimationClip { name = newName, length = clip.length });
+        public AnimationClip GetClip(string name) => clip != null && clip.name == name ? clip : clips.Find(c => c.name == name);
 
         public bool Play() => clip != null && Play(clip.name);
         public bool Play(string name)

@@ -44,8 +44,8 @@ namespace UnityEngine
         public float pitch = 1f;
         public bool playOnAwake = true;
 
-        bool playing;
-        float startClock;
+        [System.NonSerialized] bool playing;
+        [System.NonSerialized] float startClock;
 
         public bool isPlaying => playing && clip != null && (loop || AudioListener.Clock - startClock < clip.length);
 

@@ -9,7 +9,7 @@ namespace UnityEngine
         internal struct Area { public Vector2 origin; public Rect clip; public float width, layoutY; }
         internal static Area area;
         static readonly Stack<Area> groups = new Stack<Area>();
-        static float frameTime = float.NaN;
+        static int frame = -1;
 
         public static Color color { get; set; } = Color.white;
         public static Color contentColor { get; set; } = Color.white;
@@ -18,8 +18,8 @@ namespace UnityEngine
         // Each frame's GUI starts at the screen's top left.
         internal static void Begin()
         {
-            if (Time.time == frameTime) return;
-            frameTime = Time.time;
+            if (Time.frame == frame) return;
+            frame = Time.frame;
             groups.Clear();
             area = new Area { clip = new Rect(0, 0, Screen.width, Screen.height), width = Screen.width };
         }

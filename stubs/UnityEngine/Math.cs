@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine: vector, rotation and colour math, Rect, Bounds, Random, Ray, RaycastHit.
+// Stand-in for Unity's engine: vector, rotation and colour math, Rect, Bounds, Random, Ray, RaycastHit, Gizmos (no-ops).
 using System;
 using System.Globalization;
 

@@ -13,8 +13,8 @@ namespace UnityEngine
         public bool updatePosition = true;
         public bool updateRotation = true;
 
-        bool hasDestination, stopped;
-        Vector3 target;
+        [System.NonSerialized] bool hasDestination, stopped;
+        [System.NonSerialized] Vector3 target;
 
         public Vector3 destination { get => hasDestination ? target : transform.position; set => SetDestination(value); }
         public bool hasPath => hasDestination && remainingDistance > stoppingDistance;
