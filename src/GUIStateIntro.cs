@@ -78,6 +78,11 @@ public class GUIStateIntro : GUIState
 	
 	public void OnButtonTapped()
 	{
+		// After the last frame has played the intro is already ending: nothing to interrupt.
+		if (current >= frames.Count)
+		{
+			return;
+		}
 		interrupted = true;
 		// Stops the frame now playing; the loop then breaks before starting the next one.
 		frames[current].Interrupt();
@@ -122,7 +127,8 @@ public class GUIStateIntro : GUIState
 	
 	private IEnumerator WaitForFadeOut()
 	{
-		if (!interrupted)
+		// Past the end (also when the last frame was interrupted) the last frame sets the wait.
+		if (current >= frames.Count)
 		{
 			yield return new WaitForSeconds(frames[current-1].fadeSpeed*0.5f);
 		}
