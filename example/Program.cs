@@ -7,8 +7,8 @@ namespace Example
     /// <summary>
     /// The host: starts the game as Unity would and reads typed commands, one a line:
     /// tap NAME | tapxy X Y (screen pixels from the top left, as OnGUI) | drag NAME NAME |
-    /// key KEYCODE | wait SECONDS | pause | look | quit. Start options: --scene NAME,
-    /// --state NAME (main_beta's initial GUI state, e.g. MainMenu or Credits).
+    /// key KEYCODE | wait SECONDS | pause | state NAME (the GUI goes to that state) | look | quit.
+    /// Start options: --scene NAME, --state NAME (main_beta's initial GUI state, e.g. MainMenu).
     /// </summary>
     static class Program
     {
@@ -44,9 +44,10 @@ namespace Example
                         case "key": session.Key((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); break;
                         case "wait": session.Wait(Number(arg)); break;
                         case "pause": session.Pause(); break;
+                        case "state": session.State(arg); break;
                         case "look": Console.WriteLine(session.Look()); break;
                         case "quit": return;
-                        default: Console.WriteLine("? commands: tap NAME, tapxy X Y, drag NAME NAME, key KEY, wait SECONDS, pause, look, quit"); break;
+                        default: Console.WriteLine("? commands: tap NAME, tapxy X Y, drag NAME NAME, key KEY, wait SECONDS, pause, state NAME, look, quit"); break;
                     }
                 }
                 catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException)

@@ -103,6 +103,19 @@ namespace Example
         }
 
         /// <summary>
+        /// The GUI goes to the named state (GUIManager's StateGUI field, e.g. Credits), as the
+        /// game's code changes state: for states that nothing in the scenes enters.
+        /// </summary>
+        public void State(string name)
+        {
+            GUIManager gui = (GUIManager)Object.FindObjectOfType(typeof(GUIManager));
+            System.Reflection.FieldInfo f = typeof(GUIManager).GetField("StateGUI" + name);
+            if (gui == null || gui.FSM == null || f == null) throw new System.ArgumentException("no GUI state named " + name);
+            gui.FSM.ChangeState((GUIState)f.GetValue(gui));
+            EngineHost.Frame();
+        }
+
+        /// <summary>
         /// The phone goes to the background and comes back.
         /// </summary>
         public void Pause()
