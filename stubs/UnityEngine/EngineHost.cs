@@ -34,7 +34,9 @@ namespace UnityEngine
         public static void Reset()
         {
             building = false;
-            foreach (GameObject go in objects.ToArray()) if (go.transform.par == null) DestroyNow(go);
+            // Again for objects made while destroying (a singleton's Instance asked in OnDestroy).
+            for (int pass = 0; pass < 3 && objects.Count > 0; pass++)
+                foreach (GameObject go in objects.ToArray()) if (go.transform.par == null) DestroyNow(go);
             objects.Clear();
             destroys.Clear();
             loads.Clear();
