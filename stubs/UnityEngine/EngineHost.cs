@@ -46,6 +46,7 @@ namespace UnityEngine
             Input.Clear();
             Resources.Clear();
             PlayerPrefs.prefs = null;
+            AudioListener.pause = false;
             Time.now = 0;
             Time.frame = 0;
             QuitRequested = false;
