@@ -34,7 +34,9 @@ namespace UnityEngine
         public static void Reset()
         {
             building = false;
-            foreach (GameObject go in objects.ToArray()) if (go.transform.par == null) DestroyNow(go);
+            // Again for objects that OnDestroy made (a singleton looked up while its scene goes).
+            for (int i = 0; i < 3 && objects.Count > 0; i++)
+                foreach (GameObject go in objects.ToArray()) if (go.transform.par == null) DestroyNow(go);
             objects.Clear();
             destroys.Clear();
             loads.Clear();
