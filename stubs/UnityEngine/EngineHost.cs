@@ -162,9 +162,18 @@ namespace UnityEngine
                     foreach (Component c in go.components.ToArray())
                         if (c is Behaviour b && b.onEnabled && !b.destroyed)
                         {
+                            if (!b.startCalled && Doomed(go)) continue;
                             if (!b.startCalled) { b.startCalled = true; Send(b, "Start"); }
                             if (message != null && b.onEnabled) Send(b, message);
                         }
+        }
+
+        // As in Unity, a script whose object is destroyed before its first frame never starts.
+        static bool Doomed(GameObject go)
+        {
+            for (Transform t = go.transform; t != null; t = t.par)
+                foreach (var d in destroys) if (ReferenceEquals(d.obj, t.go) && d.at <= Time.now + 1e-5) return true;
+            return false;
         }
 
         internal static void Wake(Component c)
