@@ -192,7 +192,7 @@ namespace Example
                 "rabbitsPicture", Hidden(Pic("RabbitsPicture", playing, G(0, 0, -5), "rabbits_picture")),
                 "suicideNote", Hidden(Pic("SuicideNotePicture", playing, G(0, 0, -5), "suicide_note")),
                 "dirtyMag", Hidden(Pic("DirtyMagPicture", playing, G(0, 0, -5), "dirty_mag")),
-                "iconPad", 20f, "iconInitialOffset", 10f, "iconPrefab", icon,
+                "iconPad", 20f, "iconInitialOffset", -30f, "iconPrefab", icon,
                 "onMergeSuccessfulActions", Acts(Act(Add<PlayMergeSound>(arm, "clipName", "merge_jar_foam", "item", w.JarFoam))),
                 "onMergeFailedActions", Acts(Act(Add<PlayFeedbackSound>(arm, "clipName", "merge_fail"))));
         }
