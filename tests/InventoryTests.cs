@@ -141,7 +141,7 @@ public class InventoryTests : GameTest, IDisposable
         Assert.DoesNotContain("static}", game.Look());
         Assert.True(Session.Find("DoorToOutside").GetComponent<Door>().IsLocked);
 
-        // The turtle takes neither: the selection is dropped, the jar kept.
+        // Nor does the turtle take the jar: the selection is dropped, the jar kept.
         game.Wait(3);
         OpenCoat();
         game.Drag("icon:jar", "Turtle");
