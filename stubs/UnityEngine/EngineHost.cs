@@ -160,9 +160,18 @@ namespace UnityEngine
                     foreach (Component c in go.components.ToArray())
                         if (c is Behaviour b && b.onEnabled && !b.destroyed)
                         {
+                            if (!b.startCalled && Dying(go)) continue;   // as Unity: no Start for what is destroyed first
                             if (!b.startCalled) { b.startCalled = true; Send(b, "Start"); }
                             if (message != null && b.onEnabled) Send(b, message);
                         }
+        }
+
+        // Destroy was called on the object or a parent this frame (it goes at the end of the frame).
+        static bool Dying(GameObject go)
+        {
+            for (Transform t = go.transform; t != null; t = t.par)
+                if (destroys.Any(d => ReferenceEquals(d.obj, t.go) && d.at <= Time.now + 1e-5)) return true;
+            return false;
         }
 
         internal static void Wake(Component c)
