@@ -282,7 +282,7 @@ namespace Example
             Animation animation = c.AddComponent<Animation>();
             animation.clip = clip;
             animation.AddClip(clip, clip.name);
-            GameObject mouse = Obj("Mouse", null, 0, -100, 0);
+            GameObject mouse = Obj("Mouse", null, 7, 0.2f, 6.5f);
             Mesh(mouse);
             InformationManager.InformationEvent opened = InformationManager.InformationEvent.ClueThreeRetrieved;
             Actions(c, "onInteractActions",
