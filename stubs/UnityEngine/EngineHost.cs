@@ -34,7 +34,9 @@ namespace UnityEngine
         public static void Reset()
         {
             building = false;
-            foreach (GameObject go in objects.ToArray()) if (go.transform.par == null) DestroyNow(go);
+            // Twice: what OnDestroy handlers make (a Singleton's new object) goes as well.
+            for (int pass = 0; pass < 2; pass++)
+                foreach (GameObject go in objects.ToArray()) if (go.transform.par == null) DestroyNow(go);
             objects.Clear();
             destroys.Clear();
             loads.Clear();
