@@ -55,7 +55,10 @@ public class StoryTests : GameTest, IDisposable
         Assert.Contains("state Dialogue | camera TurtleCamera", game.Look());
         Assert.Contains("Main Dialogue\"Turtle, talk 1, line 0.\"", game.Look());
         Assert.True(Session.Find("Dialogue turtle_d1_0").GetComponent<AudioSource>().isPlaying);
-        Assert.True(Session.Find("Turtle").GetComponent<Animator>().GetBool("Mood1"));
+        Animator turtle = Session.Find("Turtle").GetComponent<Animator>();
+        Assert.True(turtle.GetBool("Mood1") && turtle.GetBool("Talk"));
+        game.Wait(2);
+        Assert.False(turtle.GetBool("Talk"));
 
         Answer("Main Dialogue");
         Assert.Contains("Option2\"Turtle, talk 1, line 2.\"", game.Look());
