@@ -13,6 +13,7 @@ public class Player : MonoBehaviour
 
 	private PlayerMovement movement;
 	private Vector3 lastPosition;
+	private Interactable walkTarget;
 
 	public delegate void OnPlayerMovementStartDelegate();
 	public event OnPlayerMovementStartDelegate OnPlayerMovementStart;
@@ -80,7 +81,7 @@ public class Player : MonoBehaviour
 	/// </summary>
 	public void Move(Interactable interactable, GameObject target, Vector3 point, bool isGUI)
 	{
-		CurrentSelectedInteractable = interactable;
+		walkTarget = interactable;
 		if (movement.MoveToPoint(target, point, isGUI))
 		{
 			Animator.SwitchAnimation(PlayerAnimator.PlayerAnimation.Walk);
@@ -105,8 +106,8 @@ public class Player : MonoBehaviour
 		{
 			OnPlayerMovementComplete();
 		}
-		Interactable reached = CurrentSelectedInteractable;
-		CurrentSelectedInteractable = null;
+		Interactable reached = walkTarget;
+		walkTarget = null;
 		if (reached != null)
 		{
 			reached.OnPlayerMovementEnd(this);
@@ -119,7 +120,7 @@ public class Player : MonoBehaviour
 	public void stopMovement()
 	{
 		movement.StopTweenMovement();
-		CurrentSelectedInteractable = null;
+		walkTarget = null;
 		if (Animator.CurrentAnimation == PlayerAnimator.PlayerAnimation.Walk)
 		{
 			CompleteMovement();
