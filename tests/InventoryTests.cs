@@ -141,8 +141,11 @@ public class InventoryTests : GameTest, IDisposable
         Assert.DoesNotContain("static}", game.Look());
         Assert.True(Session.Find("DoorToOutside").GetComponent<Door>().IsLocked);
 
-        // Nor does the turtle take the jar: the selection is dropped, the jar kept.
+        // On arrival at the door the refused item is no longer selected.
         game.Wait(3);
+        Assert.DoesNotContain("(selected", game.Look());
+
+        // Nor does the turtle take the jar: the selection is dropped, the jar kept.
         OpenCoat();
         game.Drag("icon:jar", "Turtle");
         game.Wait(1);
