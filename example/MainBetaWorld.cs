@@ -147,7 +147,10 @@ namespace Example
             Actions(back, "onInteractActions", Act(Add<EnterDoor>(back)));
             Set(roomIn, "doors", new Door[] { toOutside });
             Set(roomOut, "doors", new Door[] { toInside });
-            Outside(w, outside, outsideCam, cornerCam);
+            // The beaver shows (and starts walking) when the player first goes out: MoveYoAssScript
+            // starts its walk in Start, which a hidden room would cut short.
+            GameObject beaver = Outside(w, outside, outsideCam, cornerCam);
+            ((List<Action>)Get(toOutside.GetComponent<Interactable>(), "onInteractActions"))[0].Add(Add<ActivateObject>(toOutside.gameObject, "activateObject", true, "go", beaver));
             Ending(w, inside);
             return w;
         }
@@ -341,7 +344,7 @@ namespace Example
         /// Room 2: the door back, the beaver walking its two paths, two camera zones, a
         /// flickering sign.
         /// </summary>
-        static void Outside(WorldParts w, GameObject room, Camera outsideCam, Camera cornerCam)
+        static GameObject Outside(WorldParts w, GameObject room, Camera outsideCam, Camera cornerCam)
         {
             GameObject beaver = Obj("Beaver", room, 55, 0.5f, 4);
             Mesh(beaver);
@@ -353,6 +356,7 @@ namespace Example
             Add<BeaverSpecificMoveStates>(beaver, "currBeaverPath", BeaverPaths.CounterToClock, "dialogueAnimator", Add<DialogueAnimator>(beaver),
                 "counterToClockAction", Act(Add<BeaverWalksFromTo>(beaver, "beaver", beaver, "selectYourPath", BeaverPaths.ClockToCounter)),
                 "clockToCounterAction", Act(Add<ConsoleLog>(beaver, "text", "The beaver is back.")));
+            beaver.SetActive(false);
 
             Add<MovingCamera>(cornerCam.gameObject, "player", w.Player.transform, "distance", 8f, "distanceAxis", 2, "movingAxis", 1, "smoothTime", 0.3f);
             Add<CameraTriggerZone>(Zone("CornerZone", room, 67, 1, 6, 4), "toSwitch", cornerCam);
@@ -366,6 +370,7 @@ namespace Example
             Obj("SpotYard", room, 54, 0, -3);
             GameObject enter = Obj("OnEnable", room, 60, 0, 0);
             Add<OnEnable>(enter, "onEnableActions", Acts(Act(Add<ConsoleLog>(enter, "text", "Outside."))));
+            return beaver;
         }
 
         static MoveYoAssScript.Path Path(string name, params GameObject[] nodes)

@@ -188,6 +188,11 @@ namespace Example
                 foreach (Item item in player.PlayerInventory.AllItems) s.Append(" " + item.ItemName);
                 if (player.PlayerInventory.SelectedItem != null) s.Append(" (selected " + player.PlayerInventory.SelectedItem.ItemName + ")");
             }
+            s.Append(AudioListener.pause ? "\nplays (muted):" : "\nplays:");
+            foreach (AudioSource a in (AudioSource[])Object.FindObjectsOfType(typeof(AudioSource)))
+            {
+                if (a.isPlaying) s.Append(" " + a.clip.name + "(" + a.volume.ToString("0.00") + ")");
+            }
             s.Append("\nshows:");
             foreach (GameObject go in EngineHost.SceneObjects())
             {
@@ -199,6 +204,7 @@ namespace Example
                 if (p.z <= 0 || p.x < 0 || p.y < 0 || p.x > Screen.width || p.y > Screen.height) continue;
                 s.Append(" " + go.name);
                 if (r.sharedMaterial != null && r.sharedMaterial.color.a < 1) s.Append("(alpha " + r.sharedMaterial.color.a.ToString("0.00") + ")");
+                if (r.sharedMaterial != null && r.sharedMaterial.GetFloat("_Amount") > 0) s.Append("(glow " + r.sharedMaterial.GetFloat("_Amount").ToString("0.00") + ")");
                 TextMesh text = go.GetComponent<TextMesh>();
                 SpriteRenderer sprite = r as SpriteRenderer;
                 if (text != null) s.Append("\"" + text.text.Trim().Replace("\n", " / ") + "\"");

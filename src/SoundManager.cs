@@ -130,6 +130,7 @@ public class SoundManager : MonoBehaviour {
 	}
 	
 	void Start() {
+		IsSoundOn = Singleton<InformationManager>.Instance.SoundOn;
 	}
 	
 	void Reset() {
