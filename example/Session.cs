@@ -15,6 +15,7 @@ namespace Example
             EngineHost.RegisterScene(global::Scenes.MAIN_MENU, MenuScenes.MainMenu);
             EngineHost.RegisterScene(global::Scenes.MAIN, MainBeta.Build);
             EngineHost.RegisterScene(global::Scenes.CREDITS, MenuScenes.Credits);
+            EngineHost.RegisterScene("utilities", Utilities.Build);
         }
 
         /// <summary>
@@ -24,6 +25,7 @@ namespace Example
         public void Start(string scene = "initial", string state = "Intro")
         {
             EngineHost.Reset();
+            GA_Queue.Items.Clear();
             RegisterScenes();
             MainBeta.InitialState = state;
             EngineHost.LoadScene(scene);
@@ -192,6 +194,11 @@ namespace Example
             foreach (AudioSource a in (AudioSource[])Object.FindObjectsOfType(typeof(AudioSource)))
             {
                 if (a.isPlaying) s.Append(" " + a.clip.name + "(" + a.volume.ToString("0.00") + ")");
+            }
+            if (GA_Queue.Items.Count > 0)
+            {
+                s.Append("\nanalytics " + GA_Queue.Items.Count + " queued, last " + GA_Queue.Items.ToArray()[GA_Queue.Items.Count - 1].Type);
+                foreach (System.Collections.DictionaryEntry e in GA_Queue.Items.ToArray()[GA_Queue.Items.Count - 1].Parameters) s.Append(" " + e.Key + "=" + e.Value);
             }
             s.Append("\nshows:");
             foreach (GameObject go in EngineHost.SceneObjects())
