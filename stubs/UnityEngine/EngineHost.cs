@@ -34,7 +34,9 @@ namespace UnityEngine
         public static void Reset()
         {
             building = false;
-            foreach (GameObject go in objects.ToArray()) if (go.transform.par == null) DestroyNow(go);
+            // Twice: an OnDestroy may make a new object (a Singleton's Instance), which must not outlive the reset.
+            for (int pass = 0; pass < 2; pass++)
+                foreach (GameObject go in objects.ToArray()) if (go.transform.par == null) DestroyNow(go);
             objects.Clear();
             destroys.Clear();
             loads.Clear();
