@@ -437,7 +437,7 @@ namespace Example
             GameObject ticking = Obj("TickingSound", e, 60, 0, 15);
             GameObject[] pictures = new GameObject[3];
             for (int i = 0; i < 3; i++) pictures[i] = Hidden(Pic("FinalPicture" + (i + 1), e, new Vector3(60, 2, 20 - 0.1f * i), "final_picture_" + (i + 1)));
-            Add<PaperFireAnimator>(pictures[1], "canPlay", false);
+            Add<PaperFireAnimator>(pictures[1], "canPlay", false, "speed", 1f);
 
             Set(w.Final, "finalSequence", L(
                 Step(cam1, 3, L<GameEvent>(Add<CameraFlash>(e), Add<BeaverFadeInFadeOut>(e, "activateDialog", Act(Add<ConsoleLog>(e, "text", "The beaver fades.")),
@@ -447,8 +447,8 @@ namespace Example
                     Add<BreakCarWindow>(e, "particleParentSpawnPoint", carWindow, "shatterGlassParticlesPrafab", EngineHost.Prefab(shards))),
                     L<GameEvent>(Add<SwitchOffLights>(e, "playStoryMonologue15", story,
                         "triggeredOnDone", Add<TriggeredExternally>(e, "triggeredActions", Acts(Act(Add<ConsoleLog>(e, "text", "The lights are off."))))))),
-                Step(cam3, 4, L<GameEvent>(Add<FinalCamTransitionSprites>(e, "f1rst", pictures[0], "second", pictures[1], "third", pictures[2],
-                    "parrotRoomToDisable", inside)), L<GameEvent>())));
+                Step(cam3, 6, L<GameEvent>(Add<FinalCamTransitionSprites>(e, "f1rst", pictures[0], "second", pictures[1], "third", pictures[2],
+                    "parrotRoomToDisable", inside, "f1rstFadeSpeed", 0.5f, "waitAfterF1rstFade", 0.2f)), L<GameEvent>())));
         }
 
         static FinalEvent.FinalEventStep Step(Camera cam, float duration, List<GameEvent> atBeginning, List<GameEvent> atEnd)

@@ -163,9 +163,17 @@ public class SystemsTests : GameTest
         Assert.Contains("The beaver fades.", log.ToString());
         Assert.Contains("camera FinalCamera3", game.Look());
         Assert.False(Any("1. RoomInside").activeInHierarchy);
+        Assert.True(Any("FinalPicture2").activeInHierarchy);
         game.Wait(3);
+        Assert.Contains("FinalPicture1(alpha 0.00)", game.Look());
+        Assert.False(Any("FinalPicture2").activeInHierarchy);
+        game.Wait(1.5f);
         Assert.StartsWith("scene credits", game.Look());
-        game.Wait(41);
+        float y = Session.Find("Credits").transform.position.y;
+        game.Wait(10);
+        Assert.InRange(Session.Find("Credits").transform.position.y - y, 90, 110);
+        Assert.Contains("CreditsLine1\"A game made by students.\"", game.Look());
+        game.Wait(31);
         Assert.StartsWith("scene main_menu", game.Look());
         Assert.DoesNotContain("Error:", log.ToString());
     }
