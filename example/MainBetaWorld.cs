@@ -112,7 +112,10 @@ namespace Example
             capsule.height = 2;
             capsule.radius = 0.5f;
             p.AddComponent<NavMeshAgent>().speed = 6;
-            p.AddComponent<Animator>();
+            // The walk clip's footstep curves (FootstepTrigger plays a step when one rises).
+            Animator walk = p.AddComponent<Animator>();
+            walk.AddCurve("LeftFootstepTrigger", "Walk", 0.6f, 0.1f);
+            walk.AddCurve("RightFootstepTrigger", "Walk", 0.6f, 0.4f);
             w.Player = Add<Player>(p);
             Add<Inventory>(p, "capacity", 8);
             GameObject marker = Obj("TapMarker", null, 0, -100, 0);
@@ -213,7 +216,8 @@ namespace Example
             Mesh(light);
             Mesh(glow);
             GameObject radio = Obj("Radio", room, -8, 1, 4);
-            TriggeredExternally radioDone = Add<TriggeredExternally>(radio, "triggeredActions", Acts(Act(Add<ConsoleLog>(radio, "text", "The radio song ended."))));
+            TriggeredExternally radioDone = Add<TriggeredExternally>(radio, "triggeredActions", Acts(Act(Add<ConsoleLog>(radio, "text", "The radio song ended."),
+                Add<PlayRandomSound>(radio, "clipNames", L("stinger_bass_01", "stinger_piano_02"), "soundGroup", SoundGroup.GROUP.Stinger))));
             Add<AreaSound>(radio, "audioClipName", "radio_song", "loadRadius", 6f, "activateRadius", 4f, "triggeredOnDone", radioDone, "FadeLength", 2f);
             GameObject ambience = Obj("AmbienceInside", room, 0, 1, 0);
             RandomSound stinger = Add<RandomSound>(Obj("Stinger", room, 2, 1, 2), "audioClipName", "stinger_bass_01", "loadRadius", 10f, "activateRadius", 8f,

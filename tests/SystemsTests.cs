@@ -36,10 +36,15 @@ public class SystemsTests : GameTest
     }
 
     [Fact]
-    public void AmbienceByDistanceDucksUnderDialogueAndChanges()
+    public void FootstepsAmbienceByDistanceDucksUnderDialogueAndChanges()
     {
         game.Start("main_beta", "Playing");
         Assert.Equal(1f, Volume("ambience_inside"));
+        game.Tap("SpotBehindCrate");
+        bool left = false, right = false;
+        for (int i = 0; i < 30; i++) { game.Frames(1); left |= Volume("footstep_left") > 0; right |= Volume("footstep_right") > 0; }
+        Assert.True(left && right);
+        game.Wait(3);
         Tap("Painting", 0.5f);
         Assert.Equal(1f, Volume("painting_examine"));
         Assert.InRange(Volume("ambience_inside"), 0.2f, 0.3f);

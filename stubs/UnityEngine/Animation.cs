@@ -20,6 +20,23 @@ namespace UnityEngine
         public void SetInteger(string name, int value) => values[name] = value;
         public int GetInteger(string name) => values.TryGetValue(name, out object v) && v is int i ? i : 0;
         public void Play(string stateName, int layer = -1) => CurrentState = stateName;
+
+        // A clip's curve that writes the float parameter of its name, as Unity's animator does: while the
+        // bool parameter is set, the float is 1 in each frame in which a period (from offset) begins, else 0.
+        readonly List<(string param, string whileBool, float period, float offset)> curves = new List<(string, string, float, float)>();
+        readonly Dictionary<string, float> curveTime = new Dictionary<string, float>();
+        public void AddCurve(string parameter, string whileBool, float period, float offset) => curves.Add((parameter, whileBool, period, offset));
+
+        void LateUpdate()
+        {
+            foreach (var (param, whileBool, period, offset) in curves)
+            {
+                bool on = GetBool(whileBool);
+                float before = curveTime.TryGetValue(param, out float t) ? t : 0f, now = on ? before + Time.deltaTime : 0f;
+                curveTime[param] = now;
+                values[param] = on && Mathf.Floor((now - offset) / period) > Mathf.Floor((before - offset) / period) ? 1f : 0f;
+            }
+        }
     }
 
     public class AnimationClip : Object
