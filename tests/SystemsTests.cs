@@ -13,7 +13,13 @@ public class SystemsTests : GameTest
 {
     readonly StringWriter log = new StringWriter();
 
-    public SystemsTests() { Console.SetOut(log); }
+    public SystemsTests()
+    {
+        // A prefs file of this process: other test runs on the machine share GameTest's.
+        EngineHost.PlayerPrefsPath = Path.Combine(Path.GetTempPath(), "systems-tests-" + Environment.ProcessId + ".prefs");
+        File.Delete(EngineHost.PlayerPrefsPath);
+        Console.SetOut(log);
+    }
 
     static GameObject Any(string name)
     {
