@@ -187,6 +187,7 @@ public class SystemsTests : GameTest
         game.Wait(31);
         Assert.StartsWith("scene main_menu", game.Look());
         Assert.DoesNotContain("Error:", log.ToString());
+        Assert.Contains("Checkpoint:BreakCarWindow", GA_Queue.Items.Select(i => (string)i.Parameters["event_id"]));
     }
 
     [Fact]
@@ -214,9 +215,11 @@ public class SystemsTests : GameTest
         Assert.Equal('M', user.Parameters["gender"]);
         Assert.Equal("2012", user.Parameters["birth_year"]);
         Tap("Jar", 4);
-        Tap("Turtle", 3); Tap("BubbleTalk", 2);
+        Tap("Drawer", 4);
+        Tap("Turtle", 3); Tap("BubbleTalk", 2); Tap("Main Dialogue", 2); Tap("Option1", 2);
         string[] ids = GA_Queue.Items.Skip(1).Select(i => (string)i.Parameters["event_id"]).ToArray();
-        Assert.Equal(new[] { "Item:Pickup:jar", "Dialogue:Start" }, ids);
+        Assert.Equal(new[] { "Item:Pickup:jar", "Item:Give:suicideNote", "Dialogue:Start", "Dialogue:Select:turtle_d1_0", "Dialogue:Select:turtle_d1_1" }, ids);
+        Assert.InRange((float)GA_Queue.Items.ToArray()[1].Parameters["x"], -3f, -2f);
     }
 
     [Fact]
