@@ -195,6 +195,12 @@ namespace Example
             {
                 if (a.isPlaying) s.Append(" " + a.clip.name + "(" + a.volume.ToString("0.00") + ")");
             }
+            string glows = "";
+            foreach (HighlightObject h in (HighlightObject[])Object.FindObjectsOfType(typeof(HighlightObject)))
+            {
+                if (h.renderer.material.GetFloat("_Amount") > 0) glows += " " + h.name + "(" + h.renderer.material.GetFloat("_Amount").ToString("0.00") + ")";
+            }
+            if (glows != "") s.Append("\nglows:" + glows);
             if (GA_Queue.Items.Count > 0)
             {
                 s.Append("\nanalytics " + GA_Queue.Items.Count + " queued, last " + GA_Queue.Items.ToArray()[GA_Queue.Items.Count - 1].Type);
@@ -211,7 +217,6 @@ namespace Example
                 if (p.z <= 0 || p.x < 0 || p.y < 0 || p.x > Screen.width || p.y > Screen.height) continue;
                 s.Append(" " + go.name);
                 if (r.sharedMaterial != null && r.sharedMaterial.color.a < 1) s.Append("(alpha " + r.sharedMaterial.color.a.ToString("0.00") + ")");
-                if (r.sharedMaterial != null && r.sharedMaterial.GetFloat("_Amount") > 0) s.Append("(glow " + r.sharedMaterial.GetFloat("_Amount").ToString("0.00") + ")");
                 TextMesh text = go.GetComponent<TextMesh>();
                 SpriteRenderer sprite = r as SpriteRenderer;
                 if (text != null) s.Append("\"" + text.text.Trim().Replace("\n", " / ") + "\"");
