@@ -46,7 +46,9 @@ public class SystemsTests : GameTest
     {
         game.Start("main_beta", "Playing");
         Assert.Equal(1f, Volume("ambience_inside"));
+        Assert.Equal(-1f, Volume("radio_song"));
         game.Tap("SpotBehindCrate");
+        Assert.True(Volume("tap_floor") > 0);
         bool left = false, right = false;
         for (int i = 0; i < 30; i++) { game.Frames(1); left |= Volume("footstep_left") > 0; right |= Volume("footstep_right") > 0; }
         Assert.True(left && right);
@@ -56,6 +58,9 @@ public class SystemsTests : GameTest
         Assert.InRange(Volume("ambience_inside"), 0.2f, 0.3f);
         Tap("Lamp", 4);
         Assert.True(Volume("ambience_dark") > 0);
+        bool radio = false;
+        for (int i = 0; i < 10; i++) { game.Frames(1); radio |= Volume("radio_song") > 0; }
+        Assert.True(radio);
         Assert.Equal(-1f, Volume("ambience_inside"));
         Assert.Contains("SM::PlayClip: lamp_switch", log.ToString());
     }
