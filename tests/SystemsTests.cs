@@ -9,9 +9,12 @@ using Xunit;
 /// <summary>
 /// J24-J29: sound, texts, NPC life, the ending, analytics and the utilities scene.
 /// </summary>
-public class SystemsTests : GameTest
+public class SystemsTests : GameTest, IDisposable
 {
     readonly StringWriter log = new StringWriter();
+    readonly TextWriter console = Console.Out;
+
+    public void Dispose() { Console.SetOut(console); }
 
     public SystemsTests()
     {
