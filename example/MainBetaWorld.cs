@@ -112,7 +112,10 @@ namespace Example
             capsule.height = 2;
             capsule.radius = 0.5f;
             p.AddComponent<NavMeshAgent>().speed = 6;
-            p.AddComponent<Animator>();
+            // The walk clip's footstep curves (FootstepTrigger plays a step when one rises).
+            Animator walk = p.AddComponent<Animator>();
+            walk.AddCurve("LeftFootstepTrigger", "Walk", 0.6f, 0.1f);
+            walk.AddCurve("RightFootstepTrigger", "Walk", 0.6f, 0.4f);
             w.Player = Add<Player>(p);
             Add<Inventory>(p, "capacity", 8);
             GameObject marker = Obj("TapMarker", null, 0, -100, 0);
@@ -147,7 +150,10 @@ namespace Example
             Actions(back, "onInteractActions", Act(Add<EnterDoor>(back)));
             Set(roomIn, "doors", new Door[] { toOutside });
             Set(roomOut, "doors", new Door[] { toInside });
-            Outside(w, outside, outsideCam, cornerCam);
+            // The beaver shows (and starts walking) when the player first goes out: MoveYoAssScript
+            // starts its walk in Start, which a hidden room would cut short.
+            GameObject beaver = Outside(w, outside, outsideCam, cornerCam);
+            ((List<Action>)Get(toOutside.GetComponent<Interactable>(), "onInteractActions"))[0].Add(Add<ActivateObject>(toOutside.gameObject, "activateObject", true, "go", beaver));
             Ending(w, inside);
             return w;
         }
@@ -210,7 +216,8 @@ namespace Example
             Mesh(light);
             Mesh(glow);
             GameObject radio = Obj("Radio", room, -8, 1, 4);
-            TriggeredExternally radioDone = Add<TriggeredExternally>(radio, "triggeredActions", Acts(Act(Add<ConsoleLog>(radio, "text", "The radio song ended."))));
+            TriggeredExternally radioDone = Add<TriggeredExternally>(radio, "triggeredActions", Acts(Act(Add<ConsoleLog>(radio, "text", "The radio song ended."),
+                Add<PlayRandomSound>(radio, "clipNames", L("stinger_bass_01", "stinger_piano_02"), "soundGroup", SoundGroup.GROUP.Stinger))));
             Add<AreaSound>(radio, "audioClipName", "radio_song", "loadRadius", 6f, "activateRadius", 4f, "triggeredOnDone", radioDone, "FadeLength", 2f);
             GameObject ambience = Obj("AmbienceInside", room, 0, 1, 0);
             RandomSound stinger = Add<RandomSound>(Obj("Stinger", room, 2, 1, 2), "audioClipName", "stinger_bass_01", "loadRadius", 10f, "activateRadius", 8f,
@@ -341,7 +348,7 @@ namespace Example
         /// Room 2: the door back, the beaver walking its two paths, two camera zones, a
         /// flickering sign.
         /// </summary>
-        static void Outside(WorldParts w, GameObject room, Camera outsideCam, Camera cornerCam)
+        static GameObject Outside(WorldParts w, GameObject room, Camera outsideCam, Camera cornerCam)
         {
             GameObject beaver = Obj("Beaver", room, 55, 0.5f, 4);
             Mesh(beaver);
@@ -353,6 +360,7 @@ namespace Example
             Add<BeaverSpecificMoveStates>(beaver, "currBeaverPath", BeaverPaths.CounterToClock, "dialogueAnimator", Add<DialogueAnimator>(beaver),
                 "counterToClockAction", Act(Add<BeaverWalksFromTo>(beaver, "beaver", beaver, "selectYourPath", BeaverPaths.ClockToCounter)),
                 "clockToCounterAction", Act(Add<ConsoleLog>(beaver, "text", "The beaver is back.")));
+            beaver.SetActive(false);
 
             Add<MovingCamera>(cornerCam.gameObject, "player", w.Player.transform, "distance", 8f, "distanceAxis", 2, "movingAxis", 1, "smoothTime", 0.3f);
             Add<CameraTriggerZone>(Zone("CornerZone", room, 67, 1, 6, 4), "toSwitch", cornerCam);
@@ -366,6 +374,7 @@ namespace Example
             Obj("SpotYard", room, 54, 0, -3);
             GameObject enter = Obj("OnEnable", room, 60, 0, 0);
             Add<OnEnable>(enter, "onEnableActions", Acts(Act(Add<ConsoleLog>(enter, "text", "Outside."))));
+            return beaver;
         }
 
         static MoveYoAssScript.Path Path(string name, params GameObject[] nodes)
@@ -432,7 +441,7 @@ namespace Example
             GameObject ticking = Obj("TickingSound", e, 60, 0, 15);
             GameObject[] pictures = new GameObject[3];
             for (int i = 0; i < 3; i++) pictures[i] = Hidden(Pic("FinalPicture" + (i + 1), e, new Vector3(60, 2, 20 - 0.1f * i), "final_picture_" + (i + 1)));
-            Add<PaperFireAnimator>(pictures[1], "canPlay", false);
+            Add<PaperFireAnimator>(pictures[1], "canPlay", false, "speed", 1f);
 
             Set(w.Final, "finalSequence", L(
                 Step(cam1, 3, L<GameEvent>(Add<CameraFlash>(e), Add<BeaverFadeInFadeOut>(e, "activateDialog", Act(Add<ConsoleLog>(e, "text", "The beaver fades.")),
@@ -442,8 +451,8 @@ namespace Example
                     Add<BreakCarWindow>(e, "particleParentSpawnPoint", carWindow, "shatterGlassParticlesPrafab", EngineHost.Prefab(shards))),
                     L<GameEvent>(Add<SwitchOffLights>(e, "playStoryMonologue15", story,
                         "triggeredOnDone", Add<TriggeredExternally>(e, "triggeredActions", Acts(Act(Add<ConsoleLog>(e, "text", "The lights are off."))))))),
-                Step(cam3, 4, L<GameEvent>(Add<FinalCamTransitionSprites>(e, "f1rst", pictures[0], "second", pictures[1], "third", pictures[2],
-                    "parrotRoomToDisable", inside)), L<GameEvent>())));
+                Step(cam3, 6, L<GameEvent>(Add<FinalCamTransitionSprites>(e, "f1rst", pictures[0], "second", pictures[1], "third", pictures[2],
+                    "parrotRoomToDisable", inside, "f1rstFadeSpeed", 0.5f, "waitAfterF1rstFade", 0.2f)), L<GameEvent>())));
         }
 
         static FinalEvent.FinalEventStep Step(Camera cam, float duration, List<GameEvent> atBeginning, List<GameEvent> atEnd)
