@@ -35,6 +35,8 @@ namespace UnityEngine
         {
             building = false;
             foreach (GameObject go in objects.ToArray()) if (go.transform.par == null) DestroyNow(go);
+            // Objects made by OnDestroy (a Singleton's Instance found none) go too, as Unity cleans them up.
+            foreach (GameObject go in objects.ToArray()) DestroyNow(go);
             objects.Clear();
             destroys.Clear();
             loads.Clear();
