@@ -90,7 +90,7 @@ namespace Example
             Prop("FloorOutside", outside, 60, -0.05f, 0, 20, 0.1f, 20);
             Obj("SpotInside", inside, -4, 0, -4);
             Obj("SpotBehindCrate", inside, 5, 0, 6);
-            Prop("Crate", inside, 5, -0.5f, 3, 3, 3, 1);
+            Prop("Crate", inside, 4, -0.5f, 3, 3, 3, 1);
 
             // Cameras stay outside the level, which the intro hides.
             GameObject cams = Obj("Cameras", null, 0, 0, 0);
