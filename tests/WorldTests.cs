@@ -1,0 +1,91 @@
+using System;
+using System.IO;
+using Example;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Playing in main_beta: walk, look, examine and interact, bubbles, pick up, doors, cameras.
+/// </summary>
+public class WorldTests : GameTest
+{
+    Player player;
+
+    void Play()
+    {
+        game.Start("main_beta", "Playing");
+        player = (Player)UnityEngine.Object.FindObjectOfType(typeof(Player));
+    }
+
+    /// <summary>
+    /// The log printed while the steps run.
+    /// </summary>
+    static string Log(System.Action steps)
+    {
+        TextWriter old = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try { steps(); }
+        finally { Console.SetOut(old); }
+        return log.ToString();
+    }
+
+    static Vector3 At(string name) => Session.Find(name).transform.position;
+
+    static bool Shown(string name)
+    {
+        GameObject go = Session.Find(name);
+        return go != null && go.activeInHierarchy && go.renderer.enabled;
+    }
+
+    static float Flat(Vector3 a, Vector3 b) => Vector2.Distance(new Vector2(a.x, a.z), new Vector2(b.x, b.z));
+
+    PlayerAnimator.PlayerAnimation Anim => player.Animator.CurrentAnimation;
+
+    HeadLookController Head => player.GetComponent<HeadLookController>();
+
+    [Fact]
+    public void TapOnTheFloorWalksThePlayerThere()
+    {
+        Play();
+        Vector3 spot = At("SpotInside"), start = player.transform.position;
+        game.Tap("SpotInside");
+        game.Frames(3);
+        Assert.Equal(PlayerAnimator.PlayerAnimation.Walk, Anim);
+        Assert.True(player.GetComponent<Animator>().GetBool("Walk"));
+        Assert.True(Shown("TapMarker(Clone)"));
+        Assert.True(Flat(At("TapMarker(Clone)"), spot) < 0.01f);
+        game.Wait(2);
+        Vector3 toSpot = spot - start;
+        toSpot.y = 0;
+        Assert.True(Vector3.Angle(player.transform.forward, toSpot) < 10);
+        Assert.Equal(PlayerAnimator.PlayerAnimation.Idle, Anim);
+        Assert.True(Flat(player.transform.position, spot) < 1.5f);
+        Assert.False(Shown("TapMarker(Clone)"));
+        Assert.Contains("player at -3.0,-3.5 Idle", game.Look());
+    }
+
+    [Fact]
+    public void WalkFallsBackToTheNavmeshBehindAnObstacleAndIgnoresATapAtTheFeet()
+    {
+        Play();
+        Vector3 start = player.transform.position;
+        Camera cam = Camera.main;
+        Vector3 feet = cam.WorldToScreenPoint(new Vector3(start.x, 0, start.z));
+        game.TapAt(new Vector2(feet.x, feet.y));
+        game.Frames(2);
+        Assert.Equal(PlayerAnimator.PlayerAnimation.Idle, Anim);
+        Assert.Equal(start, player.transform.position);
+
+        // The straight walk stops short of the crate; the navmesh agent takes the player on.
+        game.Tap("SpotBehindCrate");
+        game.Wait(1.3f);
+        NavMeshAgent agent = player.GetComponent<NavMeshAgent>();
+        Assert.True(Flat(agent.destination, At("SpotBehindCrate")) < 0.01f);
+        Assert.True(agent.remainingDistance > 1);
+        Assert.Equal(PlayerAnimator.PlayerAnimation.Walk, Anim);
+        game.Wait(2);
+        Assert.Equal(PlayerAnimator.PlayerAnimation.Idle, Anim);
+        Assert.True(Flat(player.transform.position, At("SpotBehindCrate")) < 1.5f);
+    }
+}
