@@ -88,4 +88,40 @@ public class WorldTests : GameTest
         Assert.Equal(PlayerAnimator.PlayerAnimation.Idle, Anim);
         Assert.True(Flat(player.transform.position, At("SpotBehindCrate")) < 1.5f);
     }
+
+    [Fact]
+    public void ThePlayerLooksAtATappedThing()
+    {
+        Play();
+        Transform head = Session.Find("Head").transform;
+        game.Tap("Painting");
+        Vector3 target = Head.target;
+        Assert.True(Vector3.Distance(target, At("Painting")) < 1.5f);
+        Assert.True(Head.overrideAnimation);
+        float before = Vector3.Angle(head.forward, target - head.position);
+        game.Wait(1);
+        Assert.True(Vector3.Angle(head.forward, target - head.position) < before - 10);
+        Assert.True(head.forward.x < -0.2f);
+        game.Wait(5);
+        Assert.Equal(target, Head.target);
+    }
+
+    [Fact]
+    public void AFloorTapLooksAtEyeHeightAndOtherLooksResetAfterAWhile()
+    {
+        Play();
+        Transform forward = Session.Find("OriginalForward").transform;
+        Vector3 spot = At("SpotInside");
+        game.Tap("SpotInside");
+        Assert.True(Vector3.Distance(new Vector3(spot.x, forward.position.y, spot.z), Head.target) < 0.01f);
+        game.Wait(2);
+        Assert.True(Vector3.Distance(forward.position, Head.target) < 0.01f);
+        Assert.False(Head.overrideAnimation);
+
+        Vector3 top = Camera.main.WorldToScreenPoint(At("Crate") + new Vector3(0, 1.5f, 0));
+        game.TapAt(new Vector2(top.x, top.y));
+        Assert.True(Vector3.Distance(Head.target, At("Crate") + new Vector3(0, 1.5f, 0)) < 0.1f);
+        game.Wait(5.5f);
+        Assert.True(Vector3.Distance(forward.position, Head.target) < 0.01f);
+    }
 }
