@@ -124,4 +124,60 @@ public class WorldTests : GameTest
         game.Wait(5.5f);
         Assert.True(Vector3.Distance(forward.position, Head.target) < 0.01f);
     }
+
+    string TextBox()
+    {
+        GameObject box = Session.Find("TextBox");
+        return box != null && box.activeInHierarchy && box.renderer.enabled ? box.GetComponent<TextMesh>().text : null;
+    }
+
+    [Fact]
+    public void TapsExamineOrWalkThereAndInteract()
+    {
+        Play();
+        Vector3 start = player.transform.position;
+        game.Tap("Painting");
+        Assert.Equal("An old painting of the sea.", TextBox());
+        Assert.True(player.PlayerInventory.ContainsClue("clue_painting"));
+        game.Wait(1);
+        Assert.Equal(start, player.transform.position);
+
+        game.Tap("Window");
+        Assert.Equal("It is raining outside.", TextBox());
+        Assert.False(player.PlayerInventory.ContainsClue("clue_window"));
+        game.Wait(4);
+        Assert.True(player.PlayerInventory.ContainsClue("clue_window"));
+
+        game.Tap("Lamp");
+        game.Frames(2);
+        Assert.True(Shown("LampLight"));
+        Assert.Equal(PlayerAnimator.PlayerAnimation.Walk, Anim);
+        game.Wait(3);
+        Assert.False(Shown("LampLight"));
+        Assert.True(Flat(player.transform.position, At("Lamp")) < 2.5f);
+    }
+
+    [Fact]
+    public void InteractActionsRunOnlyWhenTheirConditionsHold()
+    {
+        Play();
+        game.Tap("Cupboard");
+        game.Wait(3);
+        Assert.Equal("The cupboard will not open.", TextBox());
+        Assert.Null(Session.Find("CupboardOpen"));
+
+        game.Tap("Painting");
+        string log = Log(() => { game.Tap("Cupboard"); game.Wait(1); });
+        Assert.Contains("The cupboard opened.", log);
+        Assert.True(Session.Find("CupboardOpen").activeInHierarchy);
+        log = Log(() => { game.Tap("SpotInside"); game.Wait(3); game.Tap("Cupboard"); game.Wait(4); });
+        Assert.Contains("The cupboard is open.", log);
+        Assert.DoesNotContain("The cupboard opened.", log);
+
+        game.Tap("Lamp");
+        game.Wait(4);
+        log = Log(() => { game.Tap("SpotInside"); game.Wait(3); game.Tap("Lamp"); game.Wait(4); });
+        Assert.DoesNotContain("lamp_switch", log);
+        Assert.DoesNotContain("Error", log);
+    }
 }
