@@ -180,4 +180,40 @@ public class WorldTests : GameTest
         Assert.DoesNotContain("lamp_switch", log);
         Assert.DoesNotContain("Error", log);
     }
+
+    [Fact]
+    public void ArrivingShowsBubblesAndTheChoiceRunsItsActions()
+    {
+        Play();
+        game.Tap("Key");
+        game.Wait(3);
+        Assert.True(Shown("BubblePick") && Shown("BubbleExamine"));
+        Assert.False(Shown("BubbleTalk"));
+        Assert.True(At("BubbleExamine").x < At("BubblePick").x);
+        game.Tap("BubblePick");
+        Assert.False(Shown("BubblePick") || Shown("BubbleExamine"));
+        game.Wait(1.5f);
+        Assert.Equal("key", Assert.Single(player.PlayerInventory.AllItems).ItemName);
+    }
+
+    [Fact]
+    public void ATapElsewhereClosesTheBubblesAndTalkOpensTheDialogue()
+    {
+        Play();
+        game.Tap("Key");
+        game.Wait(3);
+        game.Tap("SpotInside");
+        Assert.False(Shown("BubblePick") || Shown("BubbleExamine"));
+        game.Wait(3);
+        Assert.Empty(player.PlayerInventory.AllItems);
+        Assert.True(Session.Find("Key").activeInHierarchy);
+
+        game.Tap("Turtle");
+        game.Wait(3);
+        Assert.True(Shown("BubbleTalk") && Shown("BubbleExamine"));
+        game.Tap("BubbleTalk");
+        game.Wait(1);
+        Assert.Contains("state Dialogue", game.Look());
+        Assert.Contains("camera TurtleCamera", game.Look());
+    }
 }
