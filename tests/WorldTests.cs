@@ -216,4 +216,60 @@ public class WorldTests : GameTest
         Assert.Contains("state Dialogue", game.Look());
         Assert.Contains("camera TurtleCamera", game.Look());
     }
+
+    string[] Items()
+    {
+        return player.PlayerInventory.AllItems.ConvertAll(i => i.ItemName).ToArray();
+    }
+
+    [Fact]
+    public void PickingUpPlaysTheAnimationThenTakesTheItem()
+    {
+        Play();
+        GameObject jar = Session.Find("Jar");
+        string log = Log(() => { game.Tap("Jar"); game.Wait(1.2f); });
+        Assert.Equal(PlayerAnimator.PlayerAnimation.MedPickUp, Anim);
+        Assert.True(player.GetComponent<Animator>().GetBool("MedPickUp"));
+        Assert.Empty(Items());
+        Assert.True(jar.activeInHierarchy);
+        log += Log(() => game.Wait(1));
+        Assert.Equal(new[] { "jar" }, Items());
+        Assert.False(jar.activeInHierarchy);
+        Assert.True(jar.GetComponent<ItemContainer>().Item.IsPicked);
+        Assert.Equal(PlayerAnimator.PlayerAnimation.Idle, Anim);
+        Assert.Contains("SM::PlayClip: jar_pickup", log);
+        Assert.DoesNotContain("Jar and foam", log);
+    }
+
+    [Fact]
+    public void PickUpExternalOnceAndGiveItemLaterAndTheWatcherFiresWhenBothAreHeld()
+    {
+        Play();
+        game.Tap("Jar");
+        game.Wait(3);
+        string log = Log(() => { game.Tap("Box"); game.Wait(2); });
+        Assert.Equal(PlayerAnimator.PlayerAnimation.HighPickUp, Anim);
+        log += Log(() => game.Wait(1));
+        Assert.Equal(new[] { "jar", "foam" }, Items());
+        Assert.True(Shown("Box"));
+        Assert.Contains("SM::PlayClip: foam_pickup", log);
+        Assert.Contains("Jar and foam: they could go together.", log);
+
+        game.Tap("SpotInside");
+        game.Wait(3);
+        game.Tap("Box");
+        bool again = false;
+        for (int i = 0; i < 120; i++)
+        {
+            game.Frames(1);
+            again |= Anim == PlayerAnimator.PlayerAnimation.HighPickUp;
+        }
+        Assert.False(again);
+        Assert.Equal(PlayerAnimator.PlayerAnimation.Idle, Anim);
+
+        game.Tap("Drawer");
+        game.Wait(6);
+        Assert.Equal(new[] { "jar", "foam", "suicideNote" }, Items());
+        Assert.True(Shown("Drawer"));
+    }
 }
