@@ -272,4 +272,71 @@ public class WorldTests : GameTest
         Assert.Equal(new[] { "jar", "foam", "suicideNote" }, Items());
         Assert.True(Shown("Drawer"));
     }
+
+    static GameObject Any(string name)
+    {
+        foreach (GameObject go in EngineHost.SceneObjects()) if (go.name == name) return go;
+        return null;
+    }
+
+    void UnlockTheDoorWithTheKey()
+    {
+        game.Tap("Key");
+        game.Wait(3);
+        game.Tap("BubblePick");
+        game.Wait(1.5f);
+        game.Tap("MulderIcon");
+        game.Wait(1);
+        game.Drag("icon:key", "DoorToOutside");
+        game.Wait(4);
+    }
+
+    [Fact]
+    public void AnUnlockedDoorTakesThePlayerIntoTheNextRoom()
+    {
+        Play();
+        UnlockTheDoorWithTheKey();
+        Assert.Equal("The key fits. The door is open now.", TextBox());
+        Assert.Empty(Items());
+        GameObject inside = Session.Find("1. RoomInside"), outside = Any("2. RoomOutside");
+        string log = Log(() => { game.Tap("DoorToOutside"); game.Wait(0.7f); });
+        Assert.Equal(PlayerAnimator.PlayerAnimation.OpenDoor, Anim);
+        Assert.True(Shown("Fade"));
+        Assert.True(Session.Find("Fade").renderer.sharedMaterial.color.a > 0.5f);
+        Assert.True(inside.activeInHierarchy && outside.activeInHierarchy);
+        Assert.False(InputManager.Instance.onWorldTouchEnabled);
+        log += Log(() => game.Wait(1));
+        Assert.True(Flat(player.transform.position, At("SpawnOutside")) < 0.01f);
+        Assert.Contains("camera OutsideCamera", game.Look());
+        Assert.False(Any("MainCamera").camera.enabled);
+        Assert.False(inside.activeInHierarchy);
+        Assert.True(outside.activeInHierarchy);
+        Assert.Contains("SM::PlayClip: door_open", log);
+        Assert.Contains("SM::PlayClip: door_close", log);
+        Assert.Equal("2. RoomOutside", ((Level)UnityEngine.Object.FindObjectOfType(typeof(Level))).CurrentRoom.name);
+        game.Wait(1);
+        Assert.False(Shown("Fade"));
+        Assert.True(InputManager.Instance.onWorldTouchEnabled);
+
+        game.Tap("DoorToInside");
+        game.Wait(3);
+        Assert.True(Flat(player.transform.position, At("SpawnInside")) < 0.01f);
+        Assert.Contains("camera MainCamera", game.Look());
+        Assert.True(inside.activeInHierarchy);
+        Assert.False(outside.activeInHierarchy);
+    }
+
+    [Fact]
+    public void ALockedDoorStaysShut()
+    {
+        Play();
+        game.Tap("DoorToOutside");
+        game.Wait(4);
+        Assert.Equal("The door is locked.", TextBox());
+        Assert.Equal(PlayerAnimator.PlayerAnimation.Idle, Anim);
+        game.Wait(2);
+        Assert.Contains("camera MainCamera", game.Look());
+        Assert.True(Session.Find("1. RoomInside").activeInHierarchy);
+        Assert.False(Any("2. RoomOutside").activeInHierarchy);
+    }
 }
