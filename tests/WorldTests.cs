@@ -339,4 +339,31 @@ public class WorldTests : GameTest
         Assert.True(Session.Find("1. RoomInside").activeInHierarchy);
         Assert.False(Any("2. RoomOutside").activeInHierarchy);
     }
+
+    [Fact]
+    public void CameraZonesSwitchCameraAndTheMovingCameraFollows()
+    {
+        Play();
+        UnlockTheDoorWithTheKey();
+        game.Tap("DoorToOutside");
+        game.Wait(3);
+        Transform corner = Any("CornerCamera").transform;
+        Vector3 cornerAt = corner.position;
+        game.Tap("SpotCorner");
+        game.Wait(1);
+        Assert.Contains("camera OutsideCamera", game.Look());
+        Assert.Equal(cornerAt, corner.position);
+        game.Wait(3);
+        Assert.Contains("camera CornerCamera", game.Look());
+        Assert.False(Any("OutsideCamera").camera.enabled);
+        Assert.True(Mathf.Abs(corner.position.x - player.transform.position.x) < 0.1f);
+        Assert.Equal(8, corner.position.y);
+        Assert.Equal(cornerAt.z, corner.position.z);
+
+        game.Tap("SpotYard");
+        game.Wait(4);
+        Assert.Contains("camera OutsideCamera", game.Look());
+        Assert.False(corner.gameObject.camera.enabled);
+        Assert.True(corner.position.x - player.transform.position.x > 2);
+    }
 }
