@@ -327,7 +327,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void ALockedDoorStaysShut()
+    public void ALockedDoorStaysShutUntilTheTurtleUnlocksIt()
     {
         Play();
         game.Tap("DoorToOutside");
@@ -338,6 +338,21 @@ public class WorldTests : GameTest
         Assert.Contains("camera MainCamera", game.Look());
         Assert.True(Session.Find("1. RoomInside").activeInHierarchy);
         Assert.False(Any("2. RoomOutside").activeInHierarchy);
+
+        // The turtle's first talk gives the photo (GiveItem) and unlocks the door (UnlockExternalDoor).
+        game.Tap("Turtle");
+        game.Wait(3);
+        game.Tap("BubbleTalk");
+        game.Wait(3);
+        foreach (string button in new[] { "Main Dialogue", "Option1", "Main Dialogue" })
+        {
+            game.Tap(button);
+            game.Wait(2);
+        }
+        Assert.Equal(new[] { "RabbitPicture" }, Items());
+        game.Tap("DoorToOutside");
+        game.Wait(5);
+        Assert.Contains("camera OutsideCamera", game.Look());
     }
 
     [Fact]
