@@ -44,6 +44,35 @@ public class WorldTests : GameTest
 
     HeadLookController Head => player.GetComponent<HeadLookController>();
 
+    string TextBox()
+    {
+        GameObject box = Session.Find("TextBox");
+        return box != null && box.activeInHierarchy && box.renderer.enabled ? box.GetComponent<TextMesh>().text : null;
+    }
+
+    string[] Items()
+    {
+        return player.PlayerInventory.AllItems.ConvertAll(i => i.ItemName).ToArray();
+    }
+
+    static GameObject Any(string name)
+    {
+        foreach (GameObject go in EngineHost.SceneObjects()) if (go.name == name) return go;
+        return null;
+    }
+
+    void UnlockTheDoorWithTheKey()
+    {
+        game.Tap("Key");
+        game.Wait(3);
+        game.Tap("BubblePick");
+        game.Wait(1.5f);
+        game.Tap("MulderIcon");
+        game.Wait(1);
+        game.Drag("icon:key", "DoorToOutside");
+        game.Wait(4);
+    }
+
     [Fact]
     public void TapOnTheFloorWalksThePlayerThere()
     {
@@ -123,12 +152,6 @@ public class WorldTests : GameTest
         Assert.True(Vector3.Distance(Head.target, At("Crate") + new Vector3(0, 1.5f, 0)) < 0.1f);
         game.Wait(5.5f);
         Assert.True(Vector3.Distance(forward.position, Head.target) < 0.01f);
-    }
-
-    string TextBox()
-    {
-        GameObject box = Session.Find("TextBox");
-        return box != null && box.activeInHierarchy && box.renderer.enabled ? box.GetComponent<TextMesh>().text : null;
     }
 
     [Fact]
@@ -217,11 +240,6 @@ public class WorldTests : GameTest
         Assert.Contains("camera TurtleCamera", game.Look());
     }
 
-    string[] Items()
-    {
-        return player.PlayerInventory.AllItems.ConvertAll(i => i.ItemName).ToArray();
-    }
-
     [Fact]
     public void PickingUpPlaysTheAnimationThenTakesTheItem()
     {
@@ -239,6 +257,7 @@ public class WorldTests : GameTest
         Assert.Equal(PlayerAnimator.PlayerAnimation.Idle, Anim);
         Assert.Contains("SM::PlayClip: jar_pickup", log);
         Assert.DoesNotContain("Jar and foam", log);
+        Assert.DoesNotContain("Error", log);
     }
 
     [Fact]
@@ -273,24 +292,6 @@ public class WorldTests : GameTest
         Assert.True(Shown("Drawer"));
     }
 
-    static GameObject Any(string name)
-    {
-        foreach (GameObject go in EngineHost.SceneObjects()) if (go.name == name) return go;
-        return null;
-    }
-
-    void UnlockTheDoorWithTheKey()
-    {
-        game.Tap("Key");
-        game.Wait(3);
-        game.Tap("BubblePick");
-        game.Wait(1.5f);
-        game.Tap("MulderIcon");
-        game.Wait(1);
-        game.Drag("icon:key", "DoorToOutside");
-        game.Wait(4);
-    }
-
     [Fact]
     public void AnUnlockedDoorTakesThePlayerIntoTheNextRoom()
     {
@@ -313,6 +314,7 @@ public class WorldTests : GameTest
         Assert.True(outside.activeInHierarchy);
         Assert.Contains("SM::PlayClip: door_open", log);
         Assert.Contains("SM::PlayClip: door_close", log);
+        Assert.DoesNotContain("Error", log);
         Assert.Equal("2. RoomOutside", ((Level)UnityEngine.Object.FindObjectOfType(typeof(Level))).CurrentRoom.name);
         game.Wait(1);
         Assert.False(Shown("Fade"));
