@@ -15,7 +15,9 @@ public abstract class GameTest
 
     protected GameTest()
     {
-        EngineHost.PlayerPrefsPath = Path.Combine(Path.GetTempPath(), "game-tests.prefs");
+        // Beside the test build, not in the shared temp folder: test runs of other checkouts at the
+        // same time keep their own settings.
+        EngineHost.PlayerPrefsPath = Path.Combine(System.AppContext.BaseDirectory, "game-tests.prefs");
         File.Delete(EngineHost.PlayerPrefsPath);
     }
 }
