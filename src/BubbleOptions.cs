@@ -79,9 +79,10 @@ public class BubbleOptions : MonoBehaviour {
 	
 	public void OnTap(GameObject g, Vector3 position, bool isGUI) {
 		
-		// A tap on another interactable only hides the bubble, leaving subscribers attached for
-		// its own menu.
+		// A tap on another interactable hides the bubble; its NONE lets the open menu's owner
+		// unsubscribe, so a later choice in another menu does not run its actions too.
 		if(g != null && g.GetComponent<Interactable>() != null) {
+			Interact(BubbleChoice.NONE);
 			foreach(BubbleOptionsButton b in buttons) {
 				b.gameObject.SetActive(false);
 			}

@@ -220,7 +220,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void ATapElsewhereClosesTheBubblesAndTalkOpensTheDialogue()
+    public void ATapElsewhereOrOnAnotherThingClosesTheBubblesAndTalkOpensTheDialogue()
     {
         Play();
         game.Tap("Key");
@@ -231,13 +231,19 @@ public class WorldTests : GameTest
         Assert.Empty(player.PlayerInventory.AllItems);
         Assert.True(Session.Find("Key").activeInHierarchy);
 
+        // Left for another thing, the key's bubbles close and a later choice does not take it.
+        game.Tap("Key");
+        game.Wait(3);
         game.Tap("Turtle");
+        Assert.False(Shown("BubblePick"));
         game.Wait(3);
         Assert.True(Shown("BubbleTalk") && Shown("BubbleExamine"));
         game.Tap("BubbleTalk");
         game.Wait(1);
         Assert.Contains("state Dialogue", game.Look());
         Assert.Contains("camera TurtleCamera", game.Look());
+        game.Wait(2);
+        Assert.Empty(Items());
     }
 
     [Fact]
