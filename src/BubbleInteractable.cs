@@ -21,8 +21,8 @@ public class BubbleInteractable : BaseInteractible
 			this.wheel = Singleton<GUIManager>.Instance.BubbleOptions;
 			wheel.Display(this.choice1, this.choice2, this.gameObject.transform.position);
 			player = agent;
-			// The handler is added on every arrival and removed in react, so arriving again before
-			// a choice adds it twice.
+			// The handler is added on every arrival and removed in react; any tap that is not a
+			// choice (even one on this object, to arrive again) reports NONE first.
 			wheel.OnInteract += react;
 		}
 	}
