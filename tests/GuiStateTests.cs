@@ -5,21 +5,8 @@ using Example;
 using UnityEngine;
 using Xunit;
 
-public class GuiStateTests : GameTest, IDisposable
+public class GuiStateTests : GameTest
 {
-    readonly StringWriter log = new StringWriter();
-    readonly TextWriter console = Console.Out;
-
-    public GuiStateTests()
-    {
-        Console.SetOut(log);
-    }
-
-    public void Dispose()
-    {
-        Console.SetOut(console);
-    }
-
     static string State()
     {
         return GUIManager.Instance.FSM.CurrentState.name;

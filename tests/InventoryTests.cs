@@ -7,20 +7,12 @@ using Xunit;
 /// <summary>
 /// J16-J18: the coat inventory, using items on the world, merging items.
 /// </summary>
-public class InventoryTests : GameTest, IDisposable
+public class InventoryTests : GameTest
 {
-    readonly StringWriter log = new StringWriter();
-    readonly TextWriter console = Console.Out;
 
     public InventoryTests()
     {
-        Console.SetOut(log);
         game.Start("main_beta", "Playing");
-    }
-
-    public void Dispose()
-    {
-        Console.SetOut(console);
     }
 
     void PickUp(params string[] things)

@@ -7,20 +7,12 @@ using Xunit;
 /// <summary>
 /// J21 dialogue, J22 notebook, J23 story rules, played in main_beta's room 1.
 /// </summary>
-public class StoryTests : GameTest, IDisposable
+public class StoryTests : GameTest
 {
-    readonly StringWriter log = new StringWriter();
-    readonly TextWriter console = Console.Out;
 
     public StoryTests()
     {
-        Console.SetOut(log);
         game.Start("main_beta", "Playing");
-    }
-
-    public void Dispose()
-    {
-        Console.SetOut(console);
     }
 
     void Talk()

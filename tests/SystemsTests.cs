@@ -9,20 +9,9 @@ using Xunit;
 /// <summary>
 /// J24-J29: sound, texts, NPC life, the ending, analytics and the utilities scene.
 /// </summary>
-public class SystemsTests : GameTest, IDisposable
+public class SystemsTests : GameTest
 {
-    readonly StringWriter log = new StringWriter();
-    readonly TextWriter console = Console.Out;
 
-    public void Dispose() { Console.SetOut(console); }
-
-    public SystemsTests()
-    {
-        // A prefs file of this process: other test runs on the machine share GameTest's.
-        EngineHost.PlayerPrefsPath = Path.Combine(Path.GetTempPath(), "systems-tests-" + Environment.ProcessId + ".prefs");
-        File.Delete(EngineHost.PlayerPrefsPath);
-        Console.SetOut(log);
-    }
 
     static GameObject Any(string name)
     {

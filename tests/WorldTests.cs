@@ -20,14 +20,11 @@ public class WorldTests : GameTest
     /// <summary>
     /// The log printed while the steps run.
     /// </summary>
-    static string Log(System.Action steps)
+    string Log(System.Action steps)
     {
-        TextWriter old = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try { steps(); }
-        finally { Console.SetOut(old); }
-        return log.ToString();
+        int start = log.GetStringBuilder().Length;
+        steps();
+        return log.ToString().Substring(start);
     }
 
     static Vector3 At(string name) => Session.Find(name).transform.position;
