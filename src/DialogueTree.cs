@@ -1824,7 +1824,7 @@ public class DialogueTree : MonoBehaviour
 
         // The first entry is always the current node's own line. Its colour is white for a
         // SpecialEffect node, otherwise the colour of whoever is speaking. A node with mood
-        // Nothing inherits currentMood, so a line without a mood keeps the last mood set by
+        // None inherits currentMood, so a line without a mood keeps the last mood set by
         // PickOption or SelectDialogue.
         List<KeyValuePair<int, TextFormat>> output = new List<KeyValuePair<int, TextFormat>>()
         {
@@ -1931,7 +1931,7 @@ public class DialogueTree : MonoBehaviour
         }
         else
         {
-            // The mood of the node being left becomes the carried mood, unless it is Nothing. This
+            // The mood of the node being left becomes the carried mood, unless it is None. This
             // is what GetDialogue falls back to for nodes without their own mood.
             var m = currentConversation.nodes[currentNode].mood;
             if(m != DialogueAnimator.Mood.None)
@@ -2016,8 +2016,8 @@ public class DialogueTree : MonoBehaviour
         currentDialogue = System.Array.FindIndex<Conversation>(conversations, e => e.name == npc.currentDialogue);
         currentConversation = conversations[currentDialogue];
         playerTalking = currentConversation.playerStarts;
-        // A root node without a mood starts with Nothing as currentMood, so lines that also lack a
-        // mood are shown with Nothing until a later node sets one.
+        // A root node without a mood starts with None as currentMood, so lines that also lack a
+        // mood are shown with None until a later node sets one.
         currentMood = currentConversation.nodes[0].mood;
 
         // Node 0's events run on entry. If node 0 is an ordinary node they run again when it is
@@ -2080,7 +2080,7 @@ public class DialogueTree : MonoBehaviour
         public GameEvent[] events;
         public int[] children;
         /// <summary>
-        /// Nothing means "keep the carried mood" rather than a mood of its own.
+        /// None means "keep the carried mood" rather than a mood of its own.
         /// </summary>
         public DialogueAnimator.Mood mood = DialogueAnimator.Mood.None;
         /// <summary>
