@@ -162,13 +162,16 @@ public class SystemsTests : GameTest
         string look = game.Look();
         Assert.Contains("state Outro | camera FinalCamera1", look);
         Assert.Contains("OutroText\"", look);
+        Assert.Contains("ticking(", look);
         game.Wait(3.5f);
+        Assert.Contains("ticking(", game.Look());
         Assert.Contains("camera FinalCamera2", game.Look());
         Assert.NotNull(Session.Find("GlassShards(Clone)"));
         game.Wait(6);
         Assert.True(Any("Fire1").activeInHierarchy);
         Assert.Contains("The lights are off.", log.ToString());
         Assert.Contains("The beaver fades.", log.ToString());
+        Assert.DoesNotContain("ticking(", game.Look());
         Assert.Contains("camera FinalCamera3", game.Look());
         Assert.False(Any("1. RoomInside").activeInHierarchy);
         Assert.True(Any("FinalPicture2").activeInHierarchy);
