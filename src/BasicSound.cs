@@ -246,10 +246,10 @@ public class BasicSound : MonoBehaviour {
         if (currentFader == null)
             currentFader = gameObject.AddComponent<SoundFader>();
         // The fader is created even for the main source, but main sources never fade; playSound
-        // then uses it only to snap back to standard volume.
+        // then uses it only to stop a running fade.
         if (!IsMainSource) {
             currentFader.Init(AudioSource, time, targetVolume);
-            currentFader.Start();
+            currentFader.StartFade();
         }
     }
     public void FadeToOriginalVolume(float time) {

@@ -31,7 +31,7 @@ public class SoundFader : MonoBehaviour {
         CurrentTime = 0;
         CurrentTargetVolume = targetVolume;
         OnDone = onDone;
-        // Init only configures the fade; Start must be called to run it. Any earlier OnDone is
+        // Init only configures the fade; StartFade must be called to run it. Any earlier OnDone is
         // replaced.
         fade = false;
     }
@@ -52,7 +52,7 @@ public class SoundFader : MonoBehaviour {
         private set;
     }
 
-    public void Start() {
+    public void StartFade() {
         fade = true;
     }
     public void Pause() {
