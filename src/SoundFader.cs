@@ -15,9 +15,8 @@ public class SoundFader : MonoBehaviour {
             CurrentTime += Time.deltaTime;
         }
 
-        // Needs strictly more than TotalTime, so the final value is set one frame after the last
-        // step; a zero-time fade ends on the next frame.
-        if (fade && CurrentTime > TotalTime) {
+        // Ends once TotalTime is reached, so a zero-time fade ends on the next frame.
+        if (fade && CurrentTime >= TotalTime) {
             CurrentSource.volume = CurrentTargetVolume;
             fade = false;
             if (OnDone != null)

@@ -62,6 +62,9 @@ public class SystemsTests : GameTest
     {
         game.Start("main_beta", "Playing");
         SoundManager sm = SoundManager.Instance;
+        sm.FadeClip("ambience_inside", 0, 0.5f);
+        game.Frames(1);
+        Assert.Equal(0.5f, Volume("ambience_inside"));
         BasicSound first = sm.PlayDialogueClip("turtle_d2_25", null, true);
         Assert.Null(sm.PlayDialogueClip("turtle_d2_26"));
         BasicSound queued = sm.PlayDialogueClip("turtle_thanks", null, true);
