@@ -60,7 +60,7 @@ public class RandomSound : BasicSound {
 
         // Clip selection happens later in the coroutine, so true means only that playback was
         // scheduled.
-        StartCoroutine(OffsetPlaySound()); //WARNING: can't return success, because could be null
+        StartCoroutine("OffsetPlaySound"); //WARNING: can't return success, because could be null
         return true;
     }
 
@@ -71,7 +71,8 @@ public class RandomSound : BasicSound {
             StartCoroutine(PlayNext(mode));
         else if (mode == RandomMode.Once)
             StartCoroutine(PlayNext(mode));
-        // Cleared after PlayNext starts; a StopSound during the start offset is therefore undone.
+        // Cleared after PlayNext starts; a StopSound during the start offset stops this routine
+        // before it gets here.
         stopped = false;
     }
 
@@ -120,6 +121,7 @@ public class RandomSound : BasicSound {
             StartCoroutine(PlayNext(mode));
     }
     public override void StopSound() {
+        StopCoroutine("OffsetPlaySound");
         stopped = true;
         SoundManager.Instance.UnloadClip(currentClipName);
         AudioSource.clip = null;

@@ -55,6 +55,14 @@ public class SystemsTests : GameTest
         Assert.True(radio);
         Assert.Equal(-1f, Volume("ambience_inside"));
         Assert.Contains("SM::PlayClip: lamp_switch", log.ToString());
+
+        // Left during its start offset, the stinger does not play.
+        game.Start("main_beta", "Playing");
+        Tap("Lamp", 2.3f);
+        game.Tap("SpotInside");
+        bool stinger = false;
+        for (int i = 0; i < 20; i++) { game.Frames(1); stinger |= Volume("stinger_bass_01") > 0 || Volume("stinger_piano_02") > 0; }
+        Assert.False(stinger);
     }
 
     [Fact]
