@@ -14,8 +14,10 @@ public class AreaSound : BasicSound
         AudioSource.volume = 0.0f;
         AudioSource.Play();
         Fade(FadeLength, 1.0f);
-        // Added on every entry and removed in the handler, so each playback triggers
-        // triggeredOnDone once.
+        // Added on every entry (once: one still waiting from an entry left during its fade-out is
+        // taken off first) and removed in the handler, so each playback triggers triggeredOnDone
+        // once.
+        OnDone -= OnDoneHandler;
         OnDone += OnDoneHandler;
     }
 

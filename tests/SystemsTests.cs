@@ -56,13 +56,17 @@ public class SystemsTests : GameTest
         Assert.Equal(-1f, Volume("ambience_inside"));
         Assert.Contains("SM::PlayClip: lamp_switch", log.ToString());
 
-        // Left during its start offset, the stinger does not play.
+        // Left before their sounds are done: the stinger's delayed start is cancelled, and the
+        // radio, left and re-entered while fading out, reports its end once.
         game.Start("main_beta", "Playing");
+        int from = log.ToString().Length;
         Tap("Lamp", 2.3f);
         game.Tap("SpotInside");
         bool stinger = false;
         for (int i = 0; i < 20; i++) { game.Frames(1); stinger |= Volume("stinger_bass_01") > 0 || Volume("stinger_piano_02") > 0; }
         Assert.False(stinger);
+        Tap("Lamp", 3);
+        Assert.Single(log.ToString().Substring(from).Split('\n'), l => l == "The radio song ended.");
     }
 
     [Fact]
