@@ -24,6 +24,8 @@ public class SoundGroup {
     }
     public float Volume {
         set {
+            if (sounds == null)
+                return;
             // Sets volume directly without fading, and does change main sources.
             for (int i = 0; i < sounds.Count; i++) {
                 sounds[i].Volume = value;
