@@ -46,7 +46,7 @@ public class SoundGroup {
             sounds.Add(sound);
     }
     public string GetRandom() {
-        if (sounds != null)
+        if (sounds != null && sounds.Count > 0)
             return sounds[UnityEngine.Random.Range(0, sounds.Count)].ClipName;
         return string.Empty;
     }
