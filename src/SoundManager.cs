@@ -210,6 +210,9 @@ public class SoundManager : MonoBehaviour {
 		}
 		else {
 			Debug.LogWarning("Could not find audio clip in a resources folder: " + clipName);
+			if(CurrentMainSource != null) {
+				CurrentMainSource.IsMainSource = false;
+			}
 			CurrentMainSource = null;
 			sound.IsMainSource = false;
 		}
