@@ -63,5 +63,9 @@ public class PlayDialogueSound : GameEvent
         {
             Destroy(this.gameObject);
         }
+        else if (deleteThisScriptAfterDone && this != null)
+        {
+            Destroy(this);
+        }
     }
 }
