@@ -15,9 +15,8 @@ public class SoundFader : MonoBehaviour {
             CurrentTime += Time.deltaTime;
         }
 
-        // Needs strictly more than TotalTime, so the final value is set one frame after the last
-        // step; a zero-time fade ends on the next frame.
-        if (fade && CurrentTime > TotalTime) {
+        // Ends once TotalTime is reached, so a zero-time fade ends on the next frame.
+        if (fade && CurrentTime >= TotalTime) {
             CurrentSource.volume = CurrentTargetVolume;
             fade = false;
             if (OnDone != null)
@@ -31,7 +30,7 @@ public class SoundFader : MonoBehaviour {
         CurrentTime = 0;
         CurrentTargetVolume = targetVolume;
         OnDone = onDone;
-        // Init only configures the fade; Start must be called to run it. Any earlier OnDone is
+        // Init only configures the fade; StartFade must be called to run it. Any earlier OnDone is
         // replaced.
         fade = false;
     }
@@ -52,7 +51,7 @@ public class SoundFader : MonoBehaviour {
         private set;
     }
 
-    public void Start() {
+    public void StartFade() {
         fade = true;
     }
     public void Pause() {

@@ -24,6 +24,8 @@ public class SoundGroup {
     }
     public float Volume {
         set {
+            if (sounds == null)
+                return;
             // Sets volume directly without fading, and does change main sources.
             for (int i = 0; i < sounds.Count; i++) {
                 sounds[i].Volume = value;
@@ -44,7 +46,7 @@ public class SoundGroup {
             sounds.Add(sound);
     }
     public string GetRandom() {
-        if (sounds != null)
+        if (sounds != null && sounds.Count > 0)
             return sounds[UnityEngine.Random.Range(0, sounds.Count)].ClipName;
         return string.Empty;
     }
