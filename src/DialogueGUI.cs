@@ -173,7 +173,8 @@ public class DialogueGUI : MonoBehaviour
 		{
 			currentNpc.transform.Rotate(new Vector3(0, +70, 0));
 		}
-        dialogueAnimator.EndDialogue();
+        if (dialogueAnimator)
+            dialogueAnimator.EndDialogue();
         //Now you can tap on other stuff again
         Singleton<InputManager>.Instance.onWorldTouchEnabled = true;
         Singleton<GUIManager>.Instance.FSM.ChangeState(Singleton<GUIManager>.Instance.StateGUIPlaying);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -97,6 +98,14 @@ public class StoryTests : GameTest
         foreach (string b in new[] { "Main Dialogue", "Option1", "Main Dialogue", "Option1", "Main Dialogue", "Option1", "Main Dialogue", "Main Dialogue" }) Answer(b);
         Assert.Contains("Option1\"Turtle, talk 2, line 4.\" Option1 Background[dialogue_option_grey]", game.Look());
         Assert.Contains("Option2\"Turtle, talk 2, line 5.\" Option2 Background[dialogue_option]", game.Look());
+
+        // A talk without an animator, which StartDialog allows, also closes back to Playing.
+        Answer("CloseDialogue");
+        StartDialog start = (StartDialog)UnityEngine.Object.FindObjectOfType(typeof(StartDialog));
+        typeof(StartDialog).GetField("dialogueAnimator", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(start, null);
+        Talk();
+        Answer("CloseDialogue");
+        Assert.Contains("state Playing | camera MainCamera", game.Look());
         Assert.DoesNotContain("Error:", log.ToString());
     }
 
