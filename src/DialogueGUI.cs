@@ -40,12 +40,12 @@ public class DialogueGUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Fills option buttons 1 up to dialogueOption from the list of the same indices; entry 0 is
-    /// never shown here, so the list needs dialogueOption + 1 entries.
+    /// Shows entry 0 as the title and fills option buttons 1 up to dialogueOption from the list of
+    /// the same indices, so the list needs dialogueOption + 1 entries.
     /// </summary>
     void SetAndDisplayDialogueOption(int dialogueOption, List<KeyValuePair<int, DialogueTree.TextFormat>> dialogueOptions)
     {
-        dTitle.text = string.Empty;
+        dTitle.text = dialogueOptions[0].Value.text;
         if (dialogueOption >= 1)
             dButton1.SetText(dialogueOptions[1].Key, dialogueOptions[1].Value);
 

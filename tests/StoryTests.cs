@@ -54,6 +54,7 @@ public class StoryTests : GameTest
         Assert.False(turtle.GetBool("Talk"));
 
         Answer("Main Dialogue");
+        Assert.Contains("Title\"Turtle, talk 1, line 0.\"", game.Look());
         Assert.Contains("Option2\"Turtle, talk 1, line 2.\"", game.Look());
         Answer("Option2");
         Assert.Contains("Main Dialogue\"Turtle, talk 1, line 5.\"", game.Look());
