@@ -1910,16 +1910,20 @@ public class DialogueTree : MonoBehaviour
     /// </summary>
     public bool PickOption(int choice)
     {
+        // The repeat pass of a branching node passes the node itself: it only brings up the
+        // options, so the node is not left and nothing is picked.
+        bool repeatPass = choice == currentNode && currentConversation.nodes[currentNode].children.Length > 1;
         // Events of an ordinary node fire when the player leaves it. A SpecialEffect node has
         // already fired on entry (see the end of this method), so it is skipped here to avoid
         // running its events twice.
-        if (!currentConversation.nodes[currentNode].SpecialEffect)
+        if (!currentConversation.nodes[currentNode].SpecialEffect && !repeatPass)
         {
             ExecuteEvents();
         }
         // Every pick is reported for analytics by the chosen node's textID, including the pick
         // that ends the conversation.
-        GameAnalyticsManager.Instance.DialogSelect(currentConversation.nodes[choice].textID);
+        if (!repeatPass)
+            GameAnalyticsManager.Instance.DialogSelect(currentConversation.nodes[choice].textID);
           
         // Only the first child is checked for the end marker. A terminal node must therefore list
         // -1 first, as all nodes here do with { -1 }. The node's events have already run above,
@@ -1962,7 +1966,7 @@ public class DialogueTree : MonoBehaviour
             }
             // Entering a SpecialEffect node fires its events straight away, before its line is
             // displayed, rather than on leaving it.
-            if (currentConversation.nodes[currentNode].SpecialEffect)
+            if (currentConversation.nodes[currentNode].SpecialEffect && !repeatPass)
             {
                 ExecuteEvents();
             }

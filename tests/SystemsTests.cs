@@ -218,7 +218,7 @@ public class SystemsTests : GameTest
         Tap("Drawer", 4);
         Tap("Turtle", 3); Tap("BubbleTalk", 2); Tap("Main Dialogue", 2); Tap("Option1", 2);
         string[] ids = GA_Queue.Items.Skip(1).Select(i => (string)i.Parameters["event_id"]).ToArray();
-        Assert.Equal(new[] { "Item:Pickup:jar", "Item:Give:suicideNote", "Dialogue:Start", "Dialogue:Select:turtle_d1_0", "Dialogue:Select:turtle_d1_1" }, ids);
+        Assert.Equal(new[] { "Item:Pickup:jar", "Item:Give:suicideNote", "Dialogue:Start", "Dialogue:Select:turtle_d1_1" }, ids);
         Assert.InRange((float)GA_Queue.Items.ToArray()[1].Parameters["x"], -3f, -2f);
     }
 
