@@ -45,6 +45,10 @@ public class GUIStateLogoIntro : MonoBehaviour {
     }
 
     public void OnButtonTapped() {
+        // After the last frame has played the intro is already ending: nothing to interrupt.
+        if(current >= frames.Count) {
+            return;
+        }
         interrupted = true;
         frames[current].Interrupt();
     }
@@ -82,7 +86,8 @@ public class GUIStateLogoIntro : MonoBehaviour {
     }
 
     IEnumerator WaitForFadeOut() {
-        if(!interrupted) {
+        // Past the end (also when the last frame was interrupted) the last frame sets the wait.
+        if(current >= frames.Count) {
             yield return new WaitForSeconds(frames[current-1].fadeSpeed*0.5f);
         } else {
             yield return new WaitForSeconds(frames[current].fadeSpeed*0.5f);

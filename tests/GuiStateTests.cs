@@ -39,7 +39,10 @@ public class GuiStateTests : GameTest
         game.Wait(3.2f);
         Assert.InRange(Alpha("Logo1"), 0.1f, 0.9f);
         Assert.InRange(Alpha("Logo2"), 0.1f, 0.9f);
-        game.Wait(3.7f);
+        // A tap once the last frame has played, while it fades, has nothing left to cut short.
+        game.Wait(3f);
+        Session.Find("LogoIntro").GetComponent<GUIStateLogoIntro>().OnButtonTapped();
+        game.Wait(0.7f);
         Assert.Equal(0f, Alpha("Logo1"));
         Assert.Equal(0f, Alpha("Logo2"));
         Assert.InRange(Alpha("LogoBackground"), 0.1f, 0.9f);
