@@ -35,6 +35,16 @@ public class DialogueButton : MonoBehaviour
         InputManager.Instance.OnTap += HandleInputManagerInstanceOnTap;
     }
 
+    // Only a manager that lives on is told; Instance would make a new one during a scene change.
+    public void OnDestroy()
+    {
+        InputManager input = FindObjectOfType(typeof(InputManager)) as InputManager;
+        if (input != null)
+        {
+            input.OnTap -= HandleInputManagerInstanceOnTap;
+        }
+    }
+
     public void OnDisable()
     {
         if (background != null)
