@@ -125,6 +125,19 @@ public class Notebook : MonoBehaviour
         ActionAfterInit.Triggered(null);
     }
 
+    // Only a manager that lives on is told; Instance would make a new one during a scene change.
+    void OnDestroy()
+    {
+        InputManager input = FindObjectOfType(typeof(InputManager)) as InputManager;
+        if (input != null)
+        {
+            input.OnSwipeStart -= this.SwipeStarted;
+            input.OnSwipeOngoing -= this.SwipeOng;
+            input.OnSwipeEnd -= this.SwipeEnded;
+            input.OnTap -= this.Tap;
+        }
+    }
+
     /// <summary>
     /// Initialises the assigned picture textures so that they are not yet visible
     /// </summary>
