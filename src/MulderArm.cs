@@ -249,7 +249,7 @@ public class MulderArm : MonoBehaviour {
 		this.endMarker = new Vector3(this.initialX + (iconsCount * (this.iconWidth * 5)), this.transform.position.y, this.transform.position.z);
 		this.journeyLength = Vector3.Distance(this.startMarker, this.endMarker);
 		this.isAnimating = true;
-		this.isExtended = true;
+		this.isExtended = iconsCount > 0;
 	}
 
 	/// <summary>
