@@ -42,12 +42,11 @@ public class TextManager : Singleton<TextManager>
             if (sTrimmed.StartsWith("#") || sTrimmed.Length < 1)
                 continue;
 
-            // Splits at the first space into key and text. Every other line must contain a space
-            // after its key.
+            // Splits at the first space into key and text; a key alone has an empty text.
             string[] lineResult = sTrimmed.Split(new char[] {' '}, 2);
             // The first of duplicate keys wins; later ones are only logged.
             if (!scriptDictionary.ContainsKey(lineResult[0])) {
-                scriptDictionary.Add(lineResult[0], lineResult[1]);
+                scriptDictionary.Add(lineResult[0], lineResult.Length > 1 ? lineResult[1] : string.Empty);
             } else {
                 Debug.LogWarning("There's a double key in the language script " + currentLanguage + ", key: " + lineResult[0]);
             }
