@@ -76,8 +76,9 @@ namespace Example
         }
 
         /// <summary>
-        /// Down on one object, held still (a swipe starts), moved over ten frames onto the other,
-        /// held there half a second (InputManager re-casts its ray every 0.4 s), then up.
+        /// Down on one object, held still a moment, moved over ten frames onto the other (the first
+        /// move starts a swipe), held there half a second (InputManager re-casts its ray every
+        /// 0.4 s), then up.
         /// </summary>
         public void Drag(string from, string to)
         {

@@ -303,7 +303,7 @@ public class InputManager : Singleton<InputManager>
             }
 
             // Swipe detection
-            if ((Input.touchCount > 0 && (Input.GetTouch(0).phase == TouchPhase.Moved) && !Platform_Mouse_and_Keyboard) ||
+            if ((Input.touchCount > 0 && (Input.GetTouch(0).phase == TouchPhase.Stationary) && !Platform_Mouse_and_Keyboard) ||
                 (Platform_Mouse_and_Keyboard && Input.GetMouseButton(0) && compareVector2WithThreshold(Input.mousePosition, prevMousePosition, mouseDragDistancePxThreshold)))
             {
                 // If current touch is not a mouseDown and hold of X sec - then invoke hold event repeating
@@ -327,7 +327,7 @@ public class InputManager : Singleton<InputManager>
                     #endregion
                 }
             }
-            else if ((Input.touchCount > 0 && (Input.GetTouch(0).phase == TouchPhase.Stationary) && !Platform_Mouse_and_Keyboard) ||
+            else if ((Input.touchCount > 0 && (Input.GetTouch(0).phase == TouchPhase.Moved) && !Platform_Mouse_and_Keyboard) ||
                      (Platform_Mouse_and_Keyboard && Input.GetMouseButton(0) && !compareVector2WithThreshold(Input.mousePosition, prevMousePosition, mouseDragDistancePxThreshold)))
             {
                 // This is called 'SwipeStart' call

@@ -117,6 +117,18 @@ public class StoryTests : GameTest
         game.Drag("NotebookLeft", "NotebookRight");
         Assert.Contains("Text\"The painting was moved recently.\"", game.Look());
         Assert.Contains("Text\"Book 7: a page is missing.\"", game.Look());
+        // A finger resting on the page turns none; one that moves from its first frame turns it.
+        Vector2 left = Session.ScreenPosition("NotebookLeft"), right = Session.ScreenPosition("NotebookRight");
+        EngineHost.TouchDown(left);
+        game.Wait(1);
+        EngineHost.TouchUp();
+        game.Wait(0.6f);
+        Assert.Contains("Book 7", game.Look());
+        EngineHost.TouchDown(right);
+        for (int i = 1; i <= 10; i++) { game.Frames(1); EngineHost.TouchMove(Vector2.Lerp(right, left, i / 10f)); }
+        EngineHost.TouchUp();
+        game.Wait(0.6f);
+        Assert.Contains("Book 8", game.Look());
         game.Tap("BookmarkSettings");
         Assert.Contains("Notebook[notebook_settings]", game.Look());
         game.Drag("NotebookRight", "NotebookLeft");
