@@ -88,12 +88,14 @@ public class PlayerAnimator : MonoBehaviour
 		yield return new WaitForSeconds(lengths[to]);
 		if (playerLookScript)
 			playerLookScript.enableHeadMovement(true);
-		// Reports currentAnimation rather than the argument, so if another switch happened during
-		// the wait the later animation is reported.
-		player.AnimationEnded(currentAnimation);
-		animator.SetBool(conversionToString[PlayerAnimation.Idle], true);
-		animator.SetBool(conversionToString[to], false);
-		currentAnimation = PlayerAnimation.Idle;
+		player.AnimationEnded(to);
+		// Goes back to Idle only if no other switch happened during the wait.
+		if (currentAnimation == to)
+		{
+			animator.SetBool(conversionToString[PlayerAnimation.Idle], true);
+			animator.SetBool(conversionToString[to], false);
+			currentAnimation = PlayerAnimation.Idle;
+		}
 
 
 	}

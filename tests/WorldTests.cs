@@ -261,6 +261,16 @@ public class WorldTests : GameTest
         Assert.Contains("SM::PlayClip: jar_pickup", log);
         Assert.DoesNotContain("Jar and foam", log);
         Assert.DoesNotContain("Error", log);
+
+        // A walk begun during a pick-up keeps its animation; at its end only Idle is on.
+        game.Tap("Box");
+        game.Wait(2);
+        game.Tap("SpotInside");
+        game.Wait(0.8f);
+        Assert.Equal(PlayerAnimator.PlayerAnimation.Walk, Anim);
+        game.Wait(3);
+        Assert.Equal(PlayerAnimator.PlayerAnimation.Idle, Anim);
+        Assert.False(player.GetComponent<Animator>().GetBool("Walk"));
     }
 
     [Fact]
