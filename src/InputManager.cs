@@ -163,12 +163,12 @@ public class InputManager : Singleton<InputManager>
         if (OnSwipeEnd != null && onSwipeEnabled)
         {
             OnSwipeEnd(target, touchPoint, isCurrentGUI);
-            if (ssGO)
-            {
-                // Puts the saved layer back on the same listener and onSwipeEnabled condition that
-                // set it.
-                ssGO.layer = ssGOlayer;
-            }
+        }
+        if (ssGO)
+        {
+            // Puts the saved layer back whether or not anyone listens to the end.
+            ssGO.layer = ssGOlayer;
+            ssGO = null;
         }
     }
 
