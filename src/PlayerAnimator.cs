@@ -42,9 +42,9 @@ public class PlayerAnimator : MonoBehaviour
 	public void Initialize(Player p)
 	{
 		player = p;
-		// This Animator only receives the initial Idle bool; it is replaced below by the child
-		// Animator, which handles every later switch.
-		animator = GetComponent<Animator>();
+		// The Animator on this object or else on a child gets the initial Idle bool and every later
+		// switch.
+		animator = GetComponentInChildren<Animator>();
         playerLookScript = player.GetComponent<PlayerLookScript>();
 		conversionToString = new Dictionary<PlayerAnimation, string>();
 		conversionToString.Add(PlayerAnimation.Idle, "Idle");
@@ -54,8 +54,6 @@ public class PlayerAnimator : MonoBehaviour
 		conversionToString.Add(PlayerAnimation.Walk, "Walk");
 		conversionToString.Add(PlayerAnimation.OpenDoor, "OpenDoor");
 		animator.SetBool(conversionToString[PlayerAnimation.Idle], true);
-
-        animator = GetComponentInChildren<Animator>();
 
         currentAnimation = PlayerAnimation.Idle;
         lengths = new Dictionary<PlayerAnimation, float>();
