@@ -15,6 +15,7 @@ public class HighlightObject : MonoBehaviour {
 	private float amount;
 	private Vector3 playerPosition;
 	private float dist;
+	private Player player;
 
 	
 	void OnDrawGizmosSelected() {
@@ -31,10 +32,18 @@ public class HighlightObject : MonoBehaviour {
 	}
 	
 	void OnEnable() {
-		// Only the first Player found at enable time is used, and nothing here unsubscribes it.
-		Player player = FindObjectOfType(typeof(Player)) as Player;
+		// Only the first Player found at enable time is used; OnDisable unsubscribes from it. Taken
+		// off first, so the handler that Level.Initialize added is not held twice.
+		player = FindObjectOfType(typeof(Player)) as Player;
 		if(player != null) {
+			player.OnPlayerPositionUpdate -= PlayerPositionUpdate;
 			player.OnPlayerPositionUpdate += PlayerPositionUpdate;
+		}
+	}
+
+	void OnDisable() {
+		if(player != null) {
+			player.OnPlayerPositionUpdate -= PlayerPositionUpdate;
 		}
 	}
 	

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Example;
 using GameAnalyticsSDK;
 using UnityEngine;
@@ -149,6 +150,10 @@ public class SystemsTests : GameTest
         Assert.True(Session.Find("Key").renderer.material.GetFloat("_Amount") == 0);
         Tap("Key", 3);
         Assert.Equal(1f, Session.Find("Key").renderer.material.GetFloat("_Amount"));
+        // Taken and hidden, the key stops hearing the player's moves; the album hears each once.
+        Tap("BubblePick", 2);
+        Delegate moves = (Delegate)typeof(Player).GetField("OnPlayerPositionUpdate", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Session.Find("Player").GetComponent<Player>());
+        Assert.Single(moves.GetInvocationList(), d => d.Target is HighlightObject);
         Tap("Turtle", 3); Tap("BubbleTalk", 2);
         Assert.True(head.stahp);
     }
