@@ -25,7 +25,7 @@ public class NodeText : MonoBehaviour
         // Scale is flattened on x (0.005 vs 0.01 on y) to squeeze the 50-point font into node
         // size.
         go.transform.localScale = new Vector3(0.005f, 0.01f, 1);
-        go.transform.position += new Vector3(0, 0, 1);
+        go.transform.position = transform.position + new Vector3(0, 0, 1);
         go.layer = LayerMask.NameToLayer("GUI");
 
         TextMesh sortingText = go.GetComponent(typeof(TextMesh)) as TextMesh;
