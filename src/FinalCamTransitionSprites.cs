@@ -78,7 +78,6 @@ public class FinalCamTransitionSprites : GameEvent
         third.SetActive(true);
         parrotRoomToDisable.SetActive(false);
         
-        // alpha_f1rst is never reset, so a second run starts from the last alpha.
         state = 1;
         StartCoroutine(delayStartTransitions(delayBeforeF1rstFades));
     }
@@ -87,6 +86,7 @@ public class FinalCamTransitionSprites : GameEvent
     {
         yield return new WaitForSeconds(waitTime);
 
+        alpha_f1rst = 1.0f;
         state = 2;
     }
 
