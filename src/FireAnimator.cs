@@ -59,10 +59,10 @@ public class FireAnimator : MonoBehaviour
     IEnumerator waitForAnimationEnd(float wait)
     {
         yield return new WaitForSeconds(wait);
-        // Range excludes the maximum, giving 0 to 3; a repeat steps up one, so the clip always
-        // changes.
+        // Range excludes the maximum, giving 0 to 3; values from the current index up step up one,
+        // so the clip always changes and each of the other four is as likely.
         int index = UnityEngine.Random.Range(0, defaultAnimation.Count - 1);
-        if (index == currentAnimation)
+        if (index >= currentAnimation)
             index++;
         currentAnimation = index;
         animator.Play(defaultAnimation[currentAnimation]);
