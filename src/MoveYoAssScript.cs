@@ -137,7 +137,7 @@ public class MoveYoAssScript : MonoBehaviour
 		{
 			for (int i = 0; i < beaverPaths.Count; i++)
 			{
-				if (beaverPaths[i].nodes != null && beaverPaths[i].nodes[0] != null)
+				if (beaverPaths[i].nodes != null && beaverPaths[i].nodes.Count > 0 && beaverPaths[i].nodes[0] != null)
 				{
 					beaverPaths[i].nodesV3 = new List<Vector3>();
 
