@@ -146,14 +146,14 @@ public class HeadLookAt : MonoBehaviour
                 controller.target = targetParts.originalForward.transform.position;
 
                 StopCoroutine("randomIntervalLoop");
-                StartCoroutine(randomIntervalLoop());
+                StartCoroutine("randomIntervalLoop");
 
                 currentVS = ViewState.InViewCone;
                 lockInvoke_P = false;
             }
             else
             {
-                // randomIntervalLoop also re-checks this flag, so it ends after its current wait.
+                // randomIntervalLoop also re-checks this flag after each wait.
                 canCoroutine = false;
                 Debug.Log("~~~~~~~~~~~~~~~~~~~~ " + gameObject.name + " - head movement disabled (most likely due to ongoing dialog).");
                 StopCoroutine("randomIntervalLoop");
@@ -192,7 +192,7 @@ public class HeadLookAt : MonoBehaviour
     IEnumerator delayCoroutineLoop(float waitTime)
     {
         yield return new WaitForSeconds(waitTime);
-        StartCoroutine(randomIntervalLoop());
+        StartCoroutine("randomIntervalLoop");
     }
 
     IEnumerator randomIntervalLoop()
