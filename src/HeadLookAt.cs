@@ -85,7 +85,7 @@ public class HeadLookAt : MonoBehaviour
 
     void OnEnable()
     {
-        if (!abort)
+        if (!abort && controller)
         {
             if (autoCalculateOriginalForward)
             {
