@@ -30,7 +30,8 @@ public class Level : MonoBehaviour {
 	    player.Initialize();
 
 	    foreach (HighlightObject h in highlightObjects) {
-	    	// Each call to Initialize adds these handlers again.
+	    	// Taken off first, so one that the object's OnEnable added is not held twice.
+	    	player.OnPlayerPositionUpdate -= h.PlayerPositionUpdate;
 	    	player.OnPlayerPositionUpdate += h.PlayerPositionUpdate;
 	    }
 
