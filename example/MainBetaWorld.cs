@@ -445,7 +445,7 @@ namespace Example
 
             Set(w.Final, "finalSequence", L(
                 Step(cam1, 3, L<GameEvent>(Add<CameraFlash>(e), Add<BeaverFadeInFadeOut>(e, "activateDialog", Act(Add<ConsoleLog>(e, "text", "The beaver fades.")),
-                    "tickingSound", Add<AudioSource>(ticking, "clip", Resources.Load("ticking", typeof(AudioClip)), "loop", true), "player", w.Player)), L<GameEvent>()),
+                    "tickingSound", Add<AudioSource>(ticking, "clip", Resources.Load("ticking", typeof(AudioClip)), "loop", true, "playOnAwake", false), "player", w.Player)), L<GameEvent>()),
                 Step(cam2, 5, L<GameEvent>(Add<DispenseMolotovScript>(e, "molotov", molotov, "WallsToBurn", L(wall), "FloorToBurn", floor,
                     "ParticlesToEnable", particles, "FiresToStart", fires),
                     Add<BreakCarWindow>(e, "particleParentSpawnPoint", carWindow, "shatterGlassParticlesPrafab", EngineHost.Prefab(shards))),

@@ -177,6 +177,7 @@ public class SystemsTests : GameTest
     public void EndingRunsTheOutroThenCreditsThenTheMenu()
     {
         game.Start("main_beta", "Playing");
+        Assert.DoesNotContain("ticking(", game.Look());
         for (int i = 0; i < 4; i++) { Tap("Album", 3); Tap("Resume", 0.5f); }
         Tap("Turtle", 3); Tap("BubbleTalk", 2); Tap("Main Dialogue", 2); Tap("Option1", 3); Tap("Main Dialogue", 0.5f);
         string look = game.Look();
