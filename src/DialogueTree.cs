@@ -289,7 +289,7 @@ public class DialogueTree : MonoBehaviour
                     new Node()
                     {
                         textID = "turtle_d2_27",
-                        children = new int[]{ 4, 5, 6 },
+                        children = new int[]{ 4, 5, 6, 28 },
                         LockTalker = true
                     },
                     new Node()
