@@ -19,9 +19,9 @@ public class Action
         return this;
     }
 
-    public Action Add(GameEvent even)
+    public Action Add(GameEvent gameEvent)
     {
-        Events.Add(even);
+        Events.Add(gameEvent);
         return this;
     }
 
@@ -41,24 +41,24 @@ public class Action
         }
         if (Events != null)
         {
-            foreach (var action in Events)
+            foreach (var gameEvent in Events)
             {
-                if (action != null)
+                if (gameEvent != null)
                 {
-                    action.Execute(data);
+                    gameEvent.Execute(data);
                 }
             }
         }
     }
 
     /// <summary>
-    /// Matches the exact runtime type only; subclasses of evnt do not count.
+    /// Matches the exact runtime type only; subclasses of eventType do not count.
     /// </summary>
-    public bool ContainsEventType(System.Type evnt)
+    public bool ContainsEventType(System.Type eventType)
     {
         foreach (GameEvent eventInList in Events)
         {
-            if (eventInList != null && eventInList.GetType() == evnt)
+            if (eventInList != null && eventInList.GetType() == eventType)
             {
                 return true;
             }

@@ -13,7 +13,7 @@ public class BeaverSpecificMoveStates : MonoBehaviour {
 	[SerializeField]
 	private DialogueAnimator dialogueAnimator;
 
-	MoveYoAssScript beaverMScript;
+	MoveYoAssScript beaverMoveScript;
 	
 	SphereCollider col;
 	Vector3 colOrig_Centre;
@@ -28,7 +28,7 @@ public class BeaverSpecificMoveStates : MonoBehaviour {
 		colOrig_Rad = col.radius;
 		
 		
-		beaverMScript = transform.GetComponent<MoveYoAssScript>();
+		beaverMoveScript = transform.GetComponent<MoveYoAssScript>();
 	}
 	
 	// Update is called once per frame
@@ -57,7 +57,7 @@ public class BeaverSpecificMoveStates : MonoBehaviour {
 		}
 
 		// The enum value is passed through as the path index.
-		beaverMScript.startMovement((int)currBeaverPath);
+		beaverMoveScript.startMovement((int)currBeaverPath);
 	}
 	
 	

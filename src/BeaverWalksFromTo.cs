@@ -12,7 +12,7 @@ public class BeaverWalksFromTo : GameEvent
     
     public BeaverPaths selectYourPath;
     
-    BeaverSpecificMoveStates beaversms;
+    BeaverSpecificMoveStates beaverMoveStates;
     
     #endregion Fields
     
@@ -21,15 +21,15 @@ public class BeaverWalksFromTo : GameEvent
     //GameEvents Rare to have to Change the Execute Method
     private void Start()
     {
-        beaversms = beaver.GetComponent<BeaverSpecificMoveStates>();
+        beaverMoveStates = beaver.GetComponent<BeaverSpecificMoveStates>();
     }
     
     public override void Execute(Action.ActionData data)
     {
         // Fetched again here so Execute still works if it runs before Start.
-        beaversms = beaver.GetComponent<BeaverSpecificMoveStates>();
-        beaversms.currBeaverPath = selectYourPath;
-        beaversms.startCurrentPath();
+        beaverMoveStates = beaver.GetComponent<BeaverSpecificMoveStates>();
+        beaverMoveStates.currBeaverPath = selectYourPath;
+        beaverMoveStates.startCurrentPath();
     }
     #endregion Methods
 }

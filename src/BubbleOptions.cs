@@ -10,7 +10,7 @@ public class BubbleOptions : MonoBehaviour {
 		NONE = 3
 	}
 	
-	public delegate void OnInteractDelegate(BubbleChoice b);
+	public delegate void OnInteractDelegate(BubbleChoice choice);
 	
 	/// <summary>
 	/// Each button sits 15 units left or right of the bubble centre.
@@ -90,12 +90,12 @@ public class BubbleOptions : MonoBehaviour {
 			return;
 		}
 		
-		BubbleOptionsButton but = null;
+		BubbleOptionsButton button = null;
 		
 		if(g != null) {
-			but = g.GetComponent<BubbleOptionsButton>();
-			if(but != null) {
-				Interact(but.Type);
+			button = g.GetComponent<BubbleOptionsButton>();
+			if(button != null) {
+				Interact(button.Type);
 			} else {
 				// Any other tap reports NONE so listeners can unsubscribe; the menu then closes.
 				Interact(BubbleChoice.NONE);

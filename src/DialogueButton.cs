@@ -112,31 +112,31 @@ public class DialogueButton : MonoBehaviour
             string[] words = paragraph.Split(" "[0]);
 
             //nth line of text
-            string inputString = String.Empty;
+            string currentLine = String.Empty;
 
             //Go through each word in the text
             foreach (string word in words)
             {
                 //Add nth word to the line being worked on
-                string s = inputString + " " + word;
+                string extendedLine = currentLine + " " + word;
 
                 //If the line would exceed the max line length
                 //Add a newline and start a new line with this word
-                if (s.Length > lineLength)
+                if (extendedLine.Length > lineLength)
                 {
-                    formattedString += inputString + "\n ";
+                    formattedString += currentLine + "\n ";
 
-                    inputString = word;
+                    currentLine = word;
                 }
 
                 //Otherwise keep the extended line
                 else
                 {
-                    inputString = s;
+                    currentLine = extendedLine;
                 }
             }
             //Each time a line is finished, append it to the formatted string
-            formattedString += inputString + "\n";
+            formattedString += currentLine + "\n";
         }
         return formattedString;
     }

@@ -2048,16 +2048,16 @@ public class DialogueTree : MonoBehaviour
     /// </summary>
     private void ExecuteEvents()
     {
-        Action.ActionData ad = new Action.ActionData();
-        ad.Add("player", player);
-        ad.Add("gameobject", this.gameObject);
-        ad.Add("npc", npc.GetComponent(typeof(NPC)));
+        Action.ActionData data = new Action.ActionData();
+        data.Add("player", player);
+        data.Add("gameobject", this.gameObject);
+        data.Add("npc", npc.GetComponent(typeof(NPC)));
 
-        foreach (var conditionalEvent in currentConversation.nodes[currentNode].events)
+        foreach (var gameEvent in currentConversation.nodes[currentNode].events)
         {
-            if (conditionalEvent != null)
+            if (gameEvent != null)
             {
-                conditionalEvent.Execute(ad);
+                gameEvent.Execute(data);
             }
         }
     }

@@ -556,8 +556,8 @@ public class ExtendableTrenchcoat : MonoBehaviour {
         GUIIconItem icon;
         GameObject stat;
         collider.enabled = false;
-        foreach(GameObject icon0 in icons) {
-            icon = icon0.GetComponent<GUIIconItem>();
+        foreach(GameObject iconObject in icons) {
+            icon = iconObject.GetComponent<GUIIconItem>();
             stat = icon.StaticIcon;
             if(stat != null) {
                 stat.collider.enabled = false;
@@ -570,8 +570,8 @@ public class ExtendableTrenchcoat : MonoBehaviour {
         GUIIconItem icon;
         GameObject stat;
         collider.enabled = true;
-        foreach(GameObject icon0 in icons) {
-            icon = icon0.GetComponent<GUIIconItem>();
+        foreach(GameObject iconObject in icons) {
+            icon = iconObject.GetComponent<GUIIconItem>();
             stat = icon.StaticIcon;
             if(stat != null) {
                 stat.collider.enabled = true;

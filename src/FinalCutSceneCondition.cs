@@ -4,9 +4,9 @@ using UnityEngine;
 public class FinalCutSceneCondition : Condition {
     public override bool IsSatisfied(Action.ActionData data)
     {
-        Notebook Notebook = GetComponent<Notebook>();
+        Notebook notebook = GetComponent<Notebook>();
         // Needs a Notebook on this same object; all four pictures must be set.
-        if (Notebook.picture1 && Notebook.picture2 && Notebook.picture3 && Notebook.picture4)
+        if (notebook.picture1 && notebook.picture2 && notebook.picture3 && notebook.picture4)
         {
             return true;
         }

@@ -18,9 +18,9 @@ public class FireAnimator : MonoBehaviour
     private SpriteRenderer spriteRenderer;
 
     public float whenToStart;
-    private float currentTime;
+    private float currentAnimationLength;
 
-    List<string> defaultAnimation = new List<string>();
+    List<string> animationNames = new List<string>();
 
     public List<float> lengthOfEachAnimation = new List<float>();
 
@@ -38,11 +38,11 @@ public class FireAnimator : MonoBehaviour
     {
         spriteRenderer = transform.GetComponent<SpriteRenderer>();
         animator = transform.GetComponent<Animator>();
-        defaultAnimation.Add("fire1");
-        defaultAnimation.Add("fire2");
-        defaultAnimation.Add("fire3");
-        defaultAnimation.Add("fire4");
-        defaultAnimation.Add("fire5");
+        animationNames.Add("fire1");
+        animationNames.Add("fire2");
+        animationNames.Add("fire3");
+        animationNames.Add("fire4");
+        animationNames.Add("fire5");
     }
 
     void OnEnable()
@@ -61,19 +61,19 @@ public class FireAnimator : MonoBehaviour
         yield return new WaitForSeconds(wait);
         // Range excludes the maximum, giving 0 to 3; values from the current index up step up one,
         // so the clip always changes and each of the other four is as likely.
-        int index = UnityEngine.Random.Range(0, defaultAnimation.Count - 1);
+        int index = UnityEngine.Random.Range(0, animationNames.Count - 1);
         if (index >= currentAnimation)
             index++;
         currentAnimation = index;
-        animator.Play(defaultAnimation[currentAnimation]);
-        currentTime = lengthOfEachAnimation[currentAnimation];
-        StartCoroutine(waitForAnimationEnd(currentTime));
+        animator.Play(animationNames[currentAnimation]);
+        currentAnimationLength = lengthOfEachAnimation[currentAnimation];
+        StartCoroutine(waitForAnimationEnd(currentAnimationLength));
     }
 
     IEnumerator delayStart(float wait)
     {
         yield return new WaitForSeconds(wait);
-        animator.Play(defaultAnimation[currentAnimation]);
+        animator.Play(animationNames[currentAnimation]);
         StartCoroutine(waitForAnimationEnd(lengthOfEachAnimation[currentAnimation]));
     }
 

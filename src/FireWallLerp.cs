@@ -3,7 +3,7 @@ using UnityEngine;
 public class FireWallLerp : MonoBehaviour {
 
 	public bool canPlay = true;
-	float posish;
+	float cutoff;
 	
 	float speed = 0.03f;
 	float initRange;
@@ -21,10 +21,10 @@ public class FireWallLerp : MonoBehaviour {
 		if(canPlay)
 		{
 			// At 0.03 per second, going from 0 to maxRange 1.1 takes about 37 seconds.
-			posish +=speed * Time.deltaTime;
+			cutoff +=speed * Time.deltaTime;
 			
-			if(posish>maxRange){posish = initRange;}
-			renderer.material.SetFloat("_Cutoff",posish);
+			if(cutoff>maxRange){cutoff = initRange;}
+			renderer.material.SetFloat("_Cutoff",cutoff);
 		}
 
 	}

@@ -33,29 +33,29 @@ public class GUIStateIngameMenu : GUIState {
         // Sets the language sprites from the saved setting so the menu matches it on first open.
         // Any other language value leaves the sprites as authored.
         if (Singleton<InformationManager>.Instance.Language == TextManager.Languages.Danish) {
-            SpriteRenderer drend = DanishButton.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
-            SpriteRenderer erend = EnglishButton.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
-            drend.sprite = DKon;
-            erend.sprite = ENoff;
+            SpriteRenderer danishRenderer = DanishButton.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
+            SpriteRenderer englishRenderer = EnglishButton.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
+            danishRenderer.sprite = DKon;
+            englishRenderer.sprite = ENoff;
         }
         else if (Singleton<InformationManager>.Instance.Language == TextManager.Languages.English) {
-            SpriteRenderer drend = DanishButton.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
-            SpriteRenderer erend = EnglishButton.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
-            drend.sprite = DKoff;
-            erend.sprite = ENon;
+            SpriteRenderer danishRenderer = DanishButton.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
+            SpriteRenderer englishRenderer = EnglishButton.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
+            danishRenderer.sprite = DKoff;
+            englishRenderer.sprite = ENon;
         }
 
         if (Singleton<InformationManager>.Instance.SoundOn) {
-            SpriteRenderer vrend = VolumnButtonOn.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
-            SpriteRenderer vrenf = VolumnButtonOff.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
-            vrend.sprite = VolumnOnOn;
-            vrenf.sprite = VolumnOffOff;
+            SpriteRenderer volumeOnRenderer = VolumnButtonOn.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
+            SpriteRenderer volumeOffRenderer = VolumnButtonOff.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
+            volumeOnRenderer.sprite = VolumnOnOn;
+            volumeOffRenderer.sprite = VolumnOffOff;
         }
         else if (!Singleton<InformationManager>.Instance.SoundOn) {
-            SpriteRenderer vrend = VolumnButtonOn.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
-            SpriteRenderer vrenf = VolumnButtonOff.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
-            vrend.sprite = VolumnOnOff;
-            vrenf.sprite = VolumnOffOn;
+            SpriteRenderer volumeOnRenderer = VolumnButtonOn.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
+            SpriteRenderer volumeOffRenderer = VolumnButtonOff.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
+            volumeOnRenderer.sprite = VolumnOnOff;
+            volumeOffRenderer.sprite = VolumnOffOn;
         }
 	    // Deactivated last, after the sprites are set, so the menu starts hidden until Enter.
 	    gameObject.SetActive(false);
@@ -118,38 +118,38 @@ public class GUIStateIngameMenu : GUIState {
             // Only the stored language and the button sprites change here. The highlighted sprite
             // always marks the selected language.
             Singleton<InformationManager>.Instance.Language = TextManager.Languages.Danish;
-            SpriteRenderer drend = DanishButton.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
-            SpriteRenderer erend = EnglishButton.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
-            drend.sprite = DKon;
-            erend.sprite = ENoff;
+            SpriteRenderer danishRenderer = DanishButton.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
+            SpriteRenderer englishRenderer = EnglishButton.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
+            danishRenderer.sprite = DKon;
+            englishRenderer.sprite = ENoff;
         }
         else if (button.name == "EnglishButton") {
             Singleton<SoundManager>.Instance.PlayClip("menu_gui", SoundGroup.GROUP.Other);
             Singleton<InformationManager>.Instance.Language = TextManager.Languages.English;
-            SpriteRenderer drend = DanishButton.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
-            SpriteRenderer erend = EnglishButton.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
-            drend.sprite = DKoff;
-            erend.sprite = ENon;
+            SpriteRenderer danishRenderer = DanishButton.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
+            SpriteRenderer englishRenderer = EnglishButton.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
+            danishRenderer.sprite = DKoff;
+            englishRenderer.sprite = ENon;
         }
         else if (button.name == "VolumnButtonOn") {
-            SpriteRenderer vrend = VolumnButtonOn.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
-            SpriteRenderer vrenf = VolumnButtonOff.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
+            SpriteRenderer volumeOnRenderer = VolumnButtonOn.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
+            SpriteRenderer volumeOffRenderer = VolumnButtonOff.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
             // Both the saved setting and the SoundManager flag are updated so the menu and the
             // audio agree.
             Singleton<InformationManager>.Instance.SoundOn = true;
-            vrend.sprite = VolumnOnOn;
-            vrenf.sprite = VolumnOffOff;
+            volumeOnRenderer.sprite = VolumnOnOn;
+            volumeOffRenderer.sprite = VolumnOffOff;
             // Set after the sprites are swapped. Unlike the language buttons, no confirmation clip
             // plays here.
             SoundManager.Instance.IsSoundOn = true;
         }
         else if (button.name == "VolumnButtonOff") {
-            SpriteRenderer vrend = VolumnButtonOn.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
-            SpriteRenderer vrenf = VolumnButtonOff.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
+            SpriteRenderer volumeOnRenderer = VolumnButtonOn.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
+            SpriteRenderer volumeOffRenderer = VolumnButtonOff.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
             // Turning sound off plays no clip, so nothing sounds just before muting.
             Singleton<InformationManager>.Instance.SoundOn = false;
-            vrend.sprite = VolumnOnOff;
-            vrenf.sprite = VolumnOffOn;
+            volumeOnRenderer.sprite = VolumnOnOff;
+            volumeOffRenderer.sprite = VolumnOffOn;
             SoundManager.Instance.IsSoundOn = false;
         }
     }

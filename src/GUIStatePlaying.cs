@@ -128,7 +128,7 @@ public class GUIStatePlaying : GUIState {
         textMesh.gameObject.SetActive(false);
     }
 	
-	IEnumerator restorebusy() {
+	IEnumerator restoreBusy() {
 		yield return new WaitForSeconds(multipleEndsInterval);
 		busy = false;
 	}

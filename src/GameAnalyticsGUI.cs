@@ -10,8 +10,8 @@ using GameAnalyticsSDK;
 public class GameAnalyticsGUI : MonoBehaviour {
 	public bool isActive = true;
 	
-	private Vector2 scrollPosition;
-	private Vector2 scrollPosition2;
+	private Vector2 yearScrollPosition;
+	private Vector2 genderScrollPosition;
 	private GA_User.Gender sex;
 	private int birthYear;
 	private bool male;
@@ -69,7 +69,7 @@ public class GameAnalyticsGUI : MonoBehaviour {
 	  GUI.contentColor = Color.black;
 	  GUI.Label(new Rect(200f, 140f, 100f, 20f), "Birth year: " + birthYear);
 	  GUI.BeginGroup(new Rect(200,160f,500,500));
-	   scrollPosition2 = GUILayout.BeginScrollView(scrollPosition2, 
+	   genderScrollPosition = GUILayout.BeginScrollView(genderScrollPosition, 
 	      	GUILayout.Width(100f),GUILayout.Height(100f));
 	  
 	  // The two toggles act as a radio pair: checking one clears the other.
@@ -88,7 +88,7 @@ public class GameAnalyticsGUI : MonoBehaviour {
 	      GUILayout.EndScrollView();
 
 	      // Need to do something special to make all of the drop-down list blocks clickable
-	     scrollPosition = GUILayout.BeginScrollView(scrollPosition, 
+	     yearScrollPosition = GUILayout.BeginScrollView(yearScrollPosition, 
 	      	GUILayout.Width(100f),GUILayout.Height(100f));
 	      
 	      // Tapping a year both selects it and updates the label shown above.

@@ -97,7 +97,7 @@ public class HeadLookAt : MonoBehaviour
 
             controller.overrideAnimation = false;
             currentVS = ViewState.Idle;
-            StartCoroutine(delayRsetView(resetViewDelay));
+            StartCoroutine(delayResetView(resetViewDelay));
         }
     }
 
@@ -161,7 +161,7 @@ public class HeadLookAt : MonoBehaviour
                 currentVS = ViewState.InDialog;
                 // The head is sent back to the rest target first. The controller is halted 0.1 s
                 // later, after that target is set.
-                StartCoroutine(delayRsetView(0.01f));
+                StartCoroutine(delayResetView(0.01f));
                 StartCoroutine(disableHeadController(0.1f));
             }
         }
@@ -175,7 +175,7 @@ public class HeadLookAt : MonoBehaviour
             Debug.Log(gameObject.name + " stopped looking at: " + other.gameObject.name);
             currentVS = ViewState.Idle;
             // The player stays tracked for resetViewDelay after leaving the cone.
-            StartCoroutine(delayRsetView(resetViewDelay));
+            StartCoroutine(delayResetView(resetViewDelay));
         }
     }
 
@@ -259,7 +259,7 @@ public class HeadLookAt : MonoBehaviour
         controller.stahp = true;
     }
 
-    IEnumerator delayRsetView(float waitTime)
+    IEnumerator delayResetView(float waitTime)
     {
         yield return new WaitForSeconds(waitTime);
         // Ends player tracking until the next cone enter.

@@ -32,7 +32,7 @@ public class InputManager : Singleton<InputManager>
     // Touch events. Will pass on the GO intersected/hit by the ray on touch/hold/release if available, or null (Position -> Vector3.zero)
     public event System.Action<GameObject, Vector3, bool> OnTouch; // Will fire eg. 'OnTouch' function on the GO(s) touched
     public event System.Action<GameObject, Vector3, bool> OnTouchHold; // Will fire eg. 'OnTouchHold' function after a 'touchTimeBeforeItBecomesHold' (sec) time
-    public event System.Action<GameObject, Vector3, bool> OnTouchHoldOng; // Will fire eg. 'OnTouchHoldOng' function (Repeating) on the GO 
+    public event System.Action<GameObject, Vector3, bool> OnTouchHoldOngoing; // Will fire eg. 'OnTouchHoldOngoing' function (Repeating) on the GO 
     public event System.Action<GameObject, Vector3, bool> OnTouchReleased; // Will fire eg. 'OnTouchReleased' function on the GO after touch pad is released
 
     public event System.Action<GameObject, Vector3, bool> OnTap;
@@ -55,8 +55,8 @@ public class InputManager : Singleton<InputManager>
     /// Holds the object that received OnSwipeStart and its layer before it was moved to layer 2.
     /// This lets drag raycasts see what lies behind it; SwipeEnded puts the layer back.
     /// </summary>
-    private GameObject ssGO;
-    private int ssGOlayer;
+    private GameObject swipeStartObject;
+    private int swipeStartObjectLayer;
 
     private bool isMouseDownSwipe;
     private bool isMouseDownHold;
@@ -119,12 +119,12 @@ public class InputManager : Singleton<InputManager>
     }
 
     // Fire delegates when Touch happens
-    void HeldOng(GameObject target, Vector3 touchPoint)
+    void HeldOngoing(GameObject target, Vector3 touchPoint)
     {
         // If listeners is attached
-        if (OnTouchHoldOng != null && onTouchHoldOngEnabled)
+        if (OnTouchHoldOngoing != null && onTouchHoldOngEnabled)
         {
-            OnTouchHoldOng(target, touchPoint, isCurrentGUI);
+            OnTouchHoldOngoing(target, touchPoint, isCurrentGUI);
         }
     }
 
@@ -134,20 +134,20 @@ public class InputManager : Singleton<InputManager>
         // If listeners is attached
         if (OnSwipeStart != null && onSwipeEnabled)
         {
-            ssGO = target;
+            swipeStartObject = target;
             OnSwipeStart(target, touchPoint, isCurrentGUI);
             // The layer is changed only after the listeners run, so they still see the object's
             // own layer.
-            if (ssGO)
+            if (swipeStartObject)
             {
-                ssGOlayer = ssGO.layer;
-                ssGO.layer = 2; //ignore raycast
+                swipeStartObjectLayer = swipeStartObject.layer;
+                swipeStartObject.layer = 2; //ignore raycast
             }
         }
     }
 
     // Fire delegates when Swipe happens
-    void SwipeOng(GameObject target, Vector3 touchPoint)
+    void SwipeOngoing(GameObject target, Vector3 touchPoint)
     {
         // If listeners is attached
         if (OnSwipeOngoing != null && onSwipeEnabled)
@@ -164,11 +164,11 @@ public class InputManager : Singleton<InputManager>
         {
             OnSwipeEnd(target, touchPoint, isCurrentGUI);
         }
-        if (ssGO)
+        if (swipeStartObject)
         {
             // Puts the saved layer back whether or not anyone listens to the end.
-            ssGO.layer = ssGOlayer;
-            ssGO = null;
+            swipeStartObject.layer = swipeStartObjectLayer;
+            swipeStartObject = null;
         }
     }
 
@@ -363,11 +363,11 @@ public class InputManager : Singleton<InputManager>
                     #region Raycasting
                     if (ray_Scrn2World.hit.transform)
                     {
-                        SwipeOng(ray_Scrn2World.hit.transform.gameObject, ray_Scrn2World.hit.point);
+                        SwipeOngoing(ray_Scrn2World.hit.transform.gameObject, ray_Scrn2World.hit.point);
                     }
                     else
                     {
-                        SwipeOng(null, Vector3.zero);
+                        SwipeOngoing(null, Vector3.zero);
                     }
                     #endregion
                 }
@@ -512,7 +512,7 @@ public class InputManager : Singleton<InputManager>
 
 
     /// <summary>
-    /// Recasts before firing so HeldOng reports what is under the pointer now. The flag check keeps
+    /// Recasts before firing so HeldOngoing reports what is under the pointer now. The flag check keeps
     /// it silent once the hold has ended.
     /// </summary>
     private void calculateHoldRaycastsRepeating()
@@ -523,11 +523,11 @@ public class InputManager : Singleton<InputManager>
             #region Raycasting
             if (ray_Scrn2World.hit.transform)
             {
-                HeldOng(ray_Scrn2World.hit.transform.gameObject, ray_Scrn2World.hit.point);
+                HeldOngoing(ray_Scrn2World.hit.transform.gameObject, ray_Scrn2World.hit.point);
             }
             else
             {
-                HeldOng(null, Vector3.zero);
+                HeldOngoing(null, Vector3.zero);
             }
             #endregion
         }

@@ -72,8 +72,8 @@ public class Inventory : MonoBehaviour {
 
             // Derives the pickup clip id from the examine text id, e.g. "key_examine" gives
             // "key_pickup". Every "examine" in it is replaced.
-            string clipGUID = objectToAdd.ExamineText.Replace("examine", "pickup");
-            SoundManager.Instance.PlayClip(clipGUID, SoundGroup.GROUP.Feedback, null);
+            string clipName = objectToAdd.ExamineText.Replace("examine", "pickup");
+            SoundManager.Instance.PlayClip(clipName, SoundGroup.GROUP.Feedback, null);
 
             if (OnAddItem != null) { OnAddItem(objectToAdd); }
             if (OnAddSomething != null) { OnAddSomething(); }

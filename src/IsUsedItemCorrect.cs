@@ -16,12 +16,12 @@ public class IsUsedItemCorrect : Condition {
         if (bI != null)
         {
             Debug.Log("adding possible actions to " + bI.name);
-            PossibleItems pItem = bI.GetComponent(typeof(PossibleItems)) as PossibleItems;
-            if (pItem == null)
+            PossibleItems possibleItems = bI.GetComponent(typeof(PossibleItems)) as PossibleItems;
+            if (possibleItems == null)
             {
-                pItem = bI.gameObject.AddComponent<PossibleItems>();
+                possibleItems = bI.gameObject.AddComponent<PossibleItems>();
             }
-            pItem.Add(item);
+            possibleItems.Add(item);
         }
     }
 

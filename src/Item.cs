@@ -53,13 +53,13 @@ public class Item
     /// Copy constructor: copies only name, icon, mergability, type and the two lists; lists are
     /// copied shallowly so adding to the copy's children leaves the source's list untouched.
     /// </summary>
-    public Item(Item newItem) {
-        ItemName = newItem.ItemName;
-        Icon = newItem.Icon;
-        IsMergable = newItem.IsMergable;
-        Type = newItem.Type;
-        Children = new List<GameObject> (newItem.Children);
-        Attachables = new List<GameObject> (newItem.Attachables);
+    public Item(Item source) {
+        ItemName = source.ItemName;
+        Icon = source.Icon;
+        IsMergable = source.IsMergable;
+        Type = source.Type;
+        Children = new List<GameObject> (source.Children);
+        Attachables = new List<GameObject> (source.Attachables);
     }
     
 	public Texture2D Icon {
@@ -177,9 +177,9 @@ public class Item
 		if (composite != null) {
 			return composite;
 		}
-		Item incomposite = Singleton<ItemMerger>.Instance.GetIncomplete(Children);
-		if (incomposite != null) {
-			return incomposite;
+		Item incomplete = Singleton<ItemMerger>.Instance.GetIncomplete(Children);
+		if (incomplete != null) {
+			return incomplete;
 		}
 		return null;
 	}
@@ -211,8 +211,8 @@ public class Item
 	public bool ContainsChild(GameObject child) {
 		foreach (GameObject childobject in Children) {
 			Item childItem = childobject.GetComponent<ItemContainer> ().Item; 
-			Item childItem2 = child.GetComponent<ItemContainer> ().Item; 
-			if (childItem.ItemName == childItem2.ItemName) {
+			Item soughtItem = child.GetComponent<ItemContainer> ().Item; 
+			if (childItem.ItemName == soughtItem.ItemName) {
 				return true;
 			}
 
@@ -224,25 +224,25 @@ public class Item
     /// Child lists compare by count and membership; children without an ItemContainer are dropped
     /// before the membership check.
     /// </summary>
-    public bool ItemEquals(Item i) {
-        if (i == null) {
+    public bool ItemEquals(Item other) {
+        if (other == null) {
             return false;
         }
 
-        bool result = Icon == i.Icon 
-            && ItemName == i.ItemName 
-            && IsMergable == i.IsMergable
-            && Type == i.Type;
+        bool result = Icon == other.Icon 
+            && ItemName == other.ItemName 
+            && IsMergable == other.IsMergable
+            && Type == other.Type;
 
-        bool childrenAreEqual = Children.Count == i.Children.Count;
+        bool childrenAreEqual = Children.Count == other.Children.Count;
         if (childrenAreEqual) {
-            List<Item> children1 = Children.Where(c => c.GetComponent<ItemContainer>() != null).Select(c => c.GetComponent<ItemContainer>().Item).ToList();
-            List<Item> children2 = i.Children.Where(c => c.GetComponent<ItemContainer>() != null).Select(c => c.GetComponent<ItemContainer>().Item).ToList();
+            List<Item> ownChildItems = Children.Where(c => c.GetComponent<ItemContainer>() != null).Select(c => c.GetComponent<ItemContainer>().Item).ToList();
+            List<Item> otherChildItems = other.Children.Where(c => c.GetComponent<ItemContainer>() != null).Select(c => c.GetComponent<ItemContainer>().Item).ToList();
 
-            foreach (Item child in children1) {
+            foreach (Item child in ownChildItems) {
                 // Contains uses Item's default equality, which is reference identity since Item
                 // does not override Equals.
-                if (!children2.Contains(child)){
+                if (!otherChildItems.Contains(child)){
                     childrenAreEqual = false;
                 }
             }

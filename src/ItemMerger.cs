@@ -51,8 +51,8 @@ public class ItemMerger : Singleton<ItemMerger> {
             bool matchFound = true;
             foreach (GameObject child in children)
             {
-                bool b = item.ContainsChild(child);
-                matchFound = matchFound && b;
+                bool hasChild = item.ContainsChild(child);
+                matchFound = matchFound && hasChild;
             }
             if (matchFound)
                 return item;

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// Keeps exactly one language button shown as active among its child buttons.
 /// </summary>
 public class LanguageButtonController : MonoBehaviour {
-    public delegate void OnButtonStateChangedDelegate(TextManager.Languages state);
+    public delegate void OnButtonStateChangedDelegate(TextManager.Languages language);
 
     public event OnButtonStateChangedDelegate OnButtonStateChanged;
 

@@ -36,16 +36,16 @@ public class MovingCamera : MonoBehaviour {
 		
 		switch (movingAxis) {
 		case 1:
-			float xEurea = Mathf.SmoothDamp(transform.position.x, player.position.x, ref velocity, smoothTime);
-			newPos = new Vector3(xEurea, transform.position.y, transform.position.z);
+			float smoothedX = Mathf.SmoothDamp(transform.position.x, player.position.x, ref velocity, smoothTime);
+			newPos = new Vector3(smoothedX, transform.position.y, transform.position.z);
 			break;
 		case 2:
-			float yEurea = Mathf.SmoothDamp(transform.position.y, player.position.y, ref velocity, smoothTime);
-			newPos = new Vector3(transform.position.x, yEurea, transform.position.z);
+			float smoothedY = Mathf.SmoothDamp(transform.position.y, player.position.y, ref velocity, smoothTime);
+			newPos = new Vector3(transform.position.x, smoothedY, transform.position.z);
 			break;
 		case 3:
-			float zEurea = Mathf.SmoothDamp(transform.position.z, player.position.z, ref velocity, smoothTime);
-			newPos = new Vector3(transform.position.x, transform.position.y, zEurea);
+			float smoothedZ = Mathf.SmoothDamp(transform.position.z, player.position.z, ref velocity, smoothTime);
+			newPos = new Vector3(transform.position.x, transform.position.y, smoothedZ);
 			break;
 		}
 

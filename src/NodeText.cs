@@ -28,13 +28,13 @@ public class NodeText : MonoBehaviour
         go.transform.position = transform.position + new Vector3(0, 0, 1);
         go.layer = LayerMask.NameToLayer("GUI");
 
-        TextMesh sortingText = go.GetComponent(typeof(TextMesh)) as TextMesh;
+        TextMesh textMesh = go.GetComponent(typeof(TextMesh)) as TextMesh;
         MeshRenderer meshRenderer = go.GetComponent(typeof(MeshRenderer)) as MeshRenderer;
 
-        sortingText.fontSize = 50;
-        sortingText.color = Color.gray;
+        textMesh.fontSize = 50;
+        textMesh.color = Color.gray;
         // The renderer needs the font's material, or the text is not drawn properly.
-        meshRenderer.renderer.material = sortingText.font.material;
-        return sortingText;
+        meshRenderer.renderer.material = textMesh.font.material;
+        return textMesh;
     }
 }

@@ -112,7 +112,7 @@ public class Notebook : MonoBehaviour
         // Calling Initialize a second time adds these handlers again, so each swipe or tap would
         // be handled twice.
         InputManager.Instance.OnSwipeStart += this.SwipeStarted;
-        InputManager.Instance.OnSwipeOngoing += this.SwipeOng;
+        InputManager.Instance.OnSwipeOngoing += this.SwipeOngoing;
         InputManager.Instance.OnSwipeEnd += this.SwipeEnded;
         InputManager.Instance.OnTap += this.Tap;
 
@@ -132,7 +132,7 @@ public class Notebook : MonoBehaviour
         if (input != null)
         {
             input.OnSwipeStart -= this.SwipeStarted;
-            input.OnSwipeOngoing -= this.SwipeOng;
+            input.OnSwipeOngoing -= this.SwipeOngoing;
             input.OnSwipeEnd -= this.SwipeEnded;
             input.OnTap -= this.Tap;
         }
@@ -257,7 +257,7 @@ public class Notebook : MonoBehaviour
         }
     }
 
-    private void SwipeOng(GameObject target, Vector3 point, bool isGUI)
+    private void SwipeOngoing(GameObject target, Vector3 point, bool isGUI)
     {
     }
 

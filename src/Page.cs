@@ -201,11 +201,11 @@ public class Page : MonoBehaviour
     //control the size of the notebook text
     public string resolveTextSize(string input)
     {
-        char[] seperators = { ' ' };
+        char[] separators = { ' ' };
 
-        string[] splitStr = input.Split(seperators);
+        string[] splitStr = input.Split(separators);
 
-        string beginningSwitch = string.Empty;
+        string wrappedText = string.Empty;
         string wordBlock = string.Empty;
 
         foreach (string word in splitStr)
@@ -218,7 +218,7 @@ public class Page : MonoBehaviour
             // on its own line.
             if (testBlock.Length > lineLength)
             {
-                beginningSwitch += wordBlock + "\n";
+                wrappedText += wordBlock + "\n";
                 wordBlock = word;
             }
             else
@@ -226,9 +226,9 @@ public class Page : MonoBehaviour
                 wordBlock = testBlock;
             }
         }
-        beginningSwitch += wordBlock;
+        wrappedText += wordBlock;
 
         // Empty input gives " ", which returns an empty string.
-        return beginningSwitch.Substring(1, beginningSwitch.Length - 1);
+        return wrappedText.Substring(1, wrappedText.Length - 1);
     }
 }

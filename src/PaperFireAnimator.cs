@@ -10,7 +10,7 @@ public class PaperFireAnimator : MonoBehaviour
     public float delayDisableTime = 0.25f;
     public float speed = 0.03f;
 
-    private float posish = -0.15f;
+    private float cutoff = -0.15f;
     private float initRange;
     private float maxRange = 1.1f;
 
@@ -27,14 +27,14 @@ public class PaperFireAnimator : MonoBehaviour
         if (canPlay)
         {
             // At the default 0.03 per second, going from -0.15 to 1.1 takes about 42 seconds.
-            posish += speed * Time.deltaTime;
-            if (posish > maxRange)
+            cutoff += speed * Time.deltaTime;
+            if (cutoff > maxRange)
             {
                 // Cleared first so the disable is scheduled only once.
                 canPlay = false;
                 StartCoroutine(delayDisable(delayDisableTime));
             }
-            renderer.material.SetFloat("_Cutoff", posish);
+            renderer.material.SetFloat("_Cutoff", cutoff);
         }
     }
 

@@ -151,7 +151,7 @@ public class PlayerLookScript : MonoBehaviour
         }
     }
 
-    private IEnumerator delayToggleStahp(float waitTime)
+    private IEnumerator delayRandomGlance(float waitTime)
     {
         yield return new WaitForSeconds(waitTime);
         if (!forceStopInterval)
@@ -218,7 +218,7 @@ public class PlayerLookScript : MonoBehaviour
                 controller.target = currentTarget;
                 if (!forceLook)
                 {
-                    StartCoroutine(delayToggleStahp(0.0f));
+                    StartCoroutine(delayRandomGlance(0.0f));
                 }
             }
         }

@@ -65,11 +65,11 @@ public class PlayerMovement : IPausable
     bool stopNavMeshOnce = true;
     private float stoppingDistance = 1.1f;
     
-    private float yNavmeshALignment = 0.075f;
+    private float yNavmeshAlignment = 0.075f;
 
     private Ray_Player2Target ray_Player2Target = new Ray_Player2Target();
 
-    private Quaternion currentRotationQuatarget;
+    private Quaternion targetRotation;
 
     public void Initialize()
     {
@@ -78,8 +78,8 @@ public class PlayerMovement : IPausable
         navmeshAgent.updateRotation = true;
         playerDestination = touchDestination = transform.position;
         initialPos = rayStart = transform.position;
-        // Lowers the stored start height by yNavmeshALignment, 0.075, relative to the transform.
-        initialPos.y -= yNavmeshALignment;
+        // Lowers the stored start height by yNavmeshAlignment, 0.075, relative to the transform.
+        initialPos.y -= yNavmeshAlignment;
         initialRot = transform.rotation;
         col = transform.GetComponent<CapsuleCollider>();
         tapTargetIndicator = (GameObject)Instantiate(tapTargetIndicatorPrefab, transform.position, Quaternion.identity);
@@ -266,7 +266,7 @@ public class PlayerMovement : IPausable
             smoothLookAtCst(new Vector3(target.x, transform.position.y, target.z), playerMovementSpeed * 90.0f);
         }
         if (forceRotate)
-            smoothRotationCst(currentRotationQuatarget, playerMovementSpeed);
+            smoothRotationCst(targetRotation, playerMovementSpeed);
     }
 
     void smoothLookAt(Vector3 target, float smooth)
@@ -302,16 +302,16 @@ public class PlayerMovement : IPausable
     private void lerpMatchRotation(Quaternion target) {
         onRotation_fireAndForget = false;
         forceRotate = true;
-        currentRotationQuatarget = target;
+        targetRotation = target;
     }
 
-    private float quartThresh = 5.0f;
+    private float angleThreshold = 5.0f;
 
     private void smoothRotationCst(Quaternion target, float speed)
     {
 
-        // Lerps until within quartThresh, 5 degrees, then stops forcing the rotation.
-        if (Quaternion.Angle(transform.rotation, target) > quartThresh)
+        // Lerps until within angleThreshold, 5 degrees, then stops forcing the rotation.
+        if (Quaternion.Angle(transform.rotation, target) > angleThreshold)
         {
             transform.rotation = Quaternion.Lerp(transform.rotation, target, Time.deltaTime * speed);
         }
@@ -327,7 +327,7 @@ public class PlayerMovement : IPausable
         if (destination != Vector3.zero)
         {
             Quaternion trueRotation = Quaternion.LookRotation(destination);
-            if (Quaternion.Angle(transform.rotation, trueRotation) > quartThresh)
+            if (Quaternion.Angle(transform.rotation, trueRotation) > angleThreshold)
             {
                 transform.rotation = Quaternion.RotateTowards(transform.rotation, trueRotation, Time.deltaTime * speed);
             }

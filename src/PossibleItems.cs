@@ -10,9 +10,9 @@ public class PossibleItems: GameEvent
     
     void Start()
     {
-            BaseInteractible BaseI = this.GetComponent(typeof(BaseInteractible)) as BaseInteractible;
+            BaseInteractible interactible = this.GetComponent(typeof(BaseInteractible)) as BaseInteractible;
         // Registers this event so Execute runs when a drag on this interactible ends.
-        BaseI.AddDragEndedAction(this);
+        interactible.AddDragEndedAction(this);
         trenchcoat = FindObjectOfType(typeof(ExtendableTrenchcoat)) as ExtendableTrenchcoat;
     }
 	    public void Add(ItemContainer container)

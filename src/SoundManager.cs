@@ -282,7 +282,7 @@ public class SoundManager : MonoBehaviour {
 	
 	
 	//Play clip, attached to transform.
-	public void PlayClip(string clipName, Transform position, SoundGroup.GROUP group = SoundGroup.GROUP.Other, BasicSound.OnDoneDelegate onDoneHandler = null) {
+	public void PlayClip(string clipName, Transform parent, SoundGroup.GROUP group = SoundGroup.GROUP.Other, BasicSound.OnDoneDelegate onDoneHandler = null) {
 		if(clipName == string.Empty || clipName == "0")
 			return;
 		BasicSound sound;
@@ -298,7 +298,7 @@ public class SoundManager : MonoBehaviour {
 		}
 		// The sound follows the target at its origin. UnloadClip parents it back under this
 		// manager.
-		sound.transform.parent = position;
+		sound.transform.parent = parent;
 		sound.transform.localPosition = Vector3.zero;
 		
 		sound.OnDone = onDoneHandler;

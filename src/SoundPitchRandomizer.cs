@@ -4,12 +4,12 @@ public class SoundPitchRandomizer : MonoBehaviour {
 	
 	private const float semitoneToPitch = 1.05946f;
 	
-	//Returns a random semitone.
-	public static float Get (float minPitch, float maxPitch) {
+	//Returns a random pitch.
+	public static float Get (float minSemitone, float maxSemitone) {
 		// Arguments are semitones. For example, Get(-2, 2) gives a pitch between about 0.89 and
 		// 1.12.
-		float minSemitone = Mathf.Pow(semitoneToPitch, minPitch);
-		float maxSemitone = Mathf.Pow(semitoneToPitch, maxPitch);
-		return minSemitone + ((maxSemitone - minSemitone) * Random.value);
+		float minPitch = Mathf.Pow(semitoneToPitch, minSemitone);
+		float maxPitch = Mathf.Pow(semitoneToPitch, maxSemitone);
+		return minPitch + ((maxPitch - minPitch) * Random.value);
 	}
 }

@@ -29,19 +29,19 @@ public class TranslatableText : MonoBehaviour {
     {
         string[] words = input.Split(' ');
         string result = string.Empty;
-        string temp = string.Empty;
+        string currentLine = string.Empty;
 
         foreach (var word in words) {
-            string t = temp + " " + word;
+            string extendedLine = currentLine + " " + word;
             // A single word longer than lineLength still gets its own overlong line.
-            if (t.Length > lineLength) {
-                result += temp + "\n";
-                temp = word;
+            if (extendedLine.Length > lineLength) {
+                result += currentLine + "\n";
+                currentLine = word;
             } else {
-                temp = t;
+                currentLine = extendedLine;
             }
         }
-        result = result + temp;
+        result = result + currentLine;
 
         // Later lines start with the word itself, so only the leading space of the first line is
         // removed.
