@@ -75,8 +75,7 @@ public class DialogueButton : MonoBehaviour
 
         if (background != null)
         {
-            SpriteRenderer spriteRenderer = background.GetComponent<SpriteRenderer>();
-            spriteRenderer.sprite = textFormat.color == Color.gray ? greySprite : defaultSprite;
+            background.GetComponent<SpriteRenderer>().sprite = textFormat.color == Color.gray ? greySprite : defaultSprite;
         }
         optionIndex = index;
 		//Set the text based on the given textFormat object

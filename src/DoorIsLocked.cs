@@ -20,7 +20,6 @@ public class DoorIsLocked : Condition {
         {
             Debug.LogError("GameObject missing from action");
         }
-        Door temp = door.GetComponent<Door>();
-        return temp.IsLocked;
+        return door.GetComponent<Door>().IsLocked;
     }
 }

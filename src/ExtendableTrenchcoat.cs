@@ -130,8 +130,7 @@ public class ExtendableTrenchcoat : MonoBehaviour {
         icon.renderer.enabled = true;
         SpriteRenderer rend = icon.GetComponent<SpriteRenderer>();
         Texture2D tex = inv.AllItems[i].Icon;
-        Sprite asd = Sprite.Create(tex, new Rect(0,0,tex.width, tex.height), new Vector2(.5f,.5f), pixelSize); 
-        rend.sprite = asd;
+        rend.sprite = Sprite.Create(tex, new Rect(0,0,tex.width, tex.height), new Vector2(.5f,.5f), pixelSize);
         // New icons stay hidden until DisplayIconsInCoat reveals them.
         icon.renderer.enabled = false;
         icon.GetComponent<GUIIconItem>().ReferencedItem = inv.AllItems[i];
@@ -144,9 +143,8 @@ public class ExtendableTrenchcoat : MonoBehaviour {
 
     void IconDestroy(GameObject icon) {
         if(icon != null) {
-            GUIIconItem ico = icon.GetComponent<GUIIconItem>();
             // The icon's subscriptions are dropped before its object is destroyed.
-            ico.Unsubscribe();
+            icon.GetComponent<GUIIconItem>().Unsubscribe();
             Destroy(icon);
         }
     }
@@ -180,8 +178,7 @@ public class ExtendableTrenchcoat : MonoBehaviour {
             if(ico == iconToInventory) {
                 Vector3 position = new Vector3 (iconInitialOffset + (transform.position.x - (i * (iconPrefab.transform.localScale.x + iconPad))), transform.position.y - 7.00f, initialZ);
                 iconToInventory.Selected = null;
-                ico = iconToInventory;
-                ico.transform.position = position;
+                iconToInventory.transform.position = position;
                 break;
             }
             i++;
@@ -220,8 +217,7 @@ public class ExtendableTrenchcoat : MonoBehaviour {
             icon.renderer.enabled = true;
             SpriteRenderer rend = icon.GetComponent<SpriteRenderer>();
             Texture2D tex = inv.AllItems[i].Icon;
-            Sprite asd = Sprite.Create(tex, new Rect(0,0,tex.width, tex.height), new Vector2(.5f,.5f), pixelSize); 
-            rend.sprite = asd;
+            rend.sprite = Sprite.Create(tex, new Rect(0,0,tex.width, tex.height), new Vector2(.5f,.5f), pixelSize);
             icon.renderer.enabled = false;
             icon.GetComponent<GUIIconItem>().ReferencedItem = inv.AllItems[i];
             icons.Add(icon);
@@ -315,8 +311,8 @@ public class ExtendableTrenchcoat : MonoBehaviour {
             if(icon.StaticIcon != null) {
                 // A dragged icon returns to its static placeholder's place and size, and the
                 // placeholder is destroyed.
-                icon.gameObject.transform.position = icon.StaticIcon.gameObject.transform.position;
-                icon.gameObject.transform.localScale = icon.StaticIcon.gameObject.transform.localScale;
+                icon.gameObject.transform.position = icon.StaticIcon.transform.position;
+                icon.gameObject.transform.localScale = icon.StaticIcon.transform.localScale;
                 icons.Remove(icon.StaticIcon);
                 IconDestroy(icon.StaticIcon);
             }
@@ -401,8 +397,7 @@ public class ExtendableTrenchcoat : MonoBehaviour {
         foreach(GameObject icon in icons) {
             GUIIconItem ico = icon.GetComponent<GUIIconItem>();
             if(ico == iconToInventory) {
-                Vector3 position = new Vector3 (iconInitialOffset + (transform.position.x - (i * (iconPrefab.transform.localScale.x + iconPad))), transform.position.y - 7.00f, initialZ);
-                return position;
+                return new Vector3 (iconInitialOffset + (transform.position.x - (i * (iconPrefab.transform.localScale.x + iconPad))), transform.position.y - 7.00f, initialZ);
             }
             i++;
         }

@@ -166,7 +166,7 @@ public class GUIIconItem : MonoBehaviour {
 			staticIcon.transform.localScale = transform.localScale;
 
 			// Use gray texture to create a static icon
-			SpriteRenderer spriteRenderer = staticIcon.gameObject.GetComponent<SpriteRenderer>();
+			SpriteRenderer spriteRenderer = staticIcon.GetComponent<SpriteRenderer>();
 			Texture2D texture = guiItem.GrayIcon;
 			// A pivot of 0.5, 0.5 centres the sprite, and 150 pixels per unit sets its world size
 			// from the texture size.

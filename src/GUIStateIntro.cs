@@ -59,7 +59,6 @@ public class GUIStateIntro : GUIState
 	// Loop through pictures
 	private IEnumerator pictureLoop(GUIManager owner)
 	{
-		float t = 0;
 		current = 0;
 		while (current < frames.Count)
 		{
@@ -118,7 +117,6 @@ public class GUIStateIntro : GUIState
 		while(currentT > 0)
 		{
 			currentT -= Time.deltaTime;
-			Color c = backgroundPicture.material.color;
 			// Alpha falls in a straight line, e.g. t = 0.5 gives 0.5 after 0.25 s.
 			backgroundPicture.material.SetColor("_Color", new Color(1, 1, 1, currentT/t));
 			yield return new WaitForEndOfFrame();

@@ -32,7 +32,6 @@ public class GUIStateLogoIntro : MonoBehaviour {
     /// the loop before the next frame starts.
     /// </summary>
     IEnumerator pictureLoop() {
-        float t = 0.0f;
         current = 0;
         while(current < frames.Count) {
             if(interrupted) {
@@ -76,7 +75,6 @@ public class GUIStateLogoIntro : MonoBehaviour {
         float currentT = t;
         while(currentT > 0.0f) {
             currentT -= Time.deltaTime;
-            Color c = backgroundPicture.material.color;
             // Alpha falls in a straight line, e.g. t = 2 gives 0.75 after 0.5 s and 0 at 2 s.
             backgroundPicture.material.SetColor("_Color", new Color(1.0f, 1.0f, 1.0f, currentT/t));
             yield return new WaitForEndOfFrame();

@@ -61,7 +61,7 @@ public class GameAnalyticsGUI : MonoBehaviour {
           }
           Debug.Log(comboBoxList[selected].ToString());
           // birthYear comes from the selected entry, 2013 unless another year was tapped.
-          birthYear = Int32.Parse(comboBoxList[selected].text.ToString());	
+          birthYear = Int32.Parse(comboBoxList[selected].text);	
           GameAnalyticsManager.Instance.SetupUser(birthYear, sex, false);
 		  Destroy (this.gameObject);    
 	  }
@@ -95,7 +95,7 @@ public class GameAnalyticsGUI : MonoBehaviour {
 	      for (int i = 0; i < comboBoxList.Length; i++){
 	         if (GUILayout.Button (comboBoxList[i])) {
 	              selected = i;
-	              birthYear = Int32.Parse(comboBoxList[selected].text.ToString());	
+	              birthYear = Int32.Parse(comboBoxList[selected].text);	
 	         } 
 	      } 
 

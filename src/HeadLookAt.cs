@@ -236,8 +236,7 @@ public class HeadLookAt : MonoBehaviour
     /// </summary>
     Vector3 getRandomPointFromList(GameObject[] goArr)
     {
-        int arrLength = goArr.Length;
-        return goArr[UnityEngine.Random.Range(0, arrLength)].transform.position;
+        return goArr[UnityEngine.Random.Range(0, goArr.Length)].transform.position;
     }
 
     IEnumerator toggleLockFalse(float waitTime)

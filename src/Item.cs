@@ -201,8 +201,7 @@ public class Item
 		}
 
 		// check if items of one list are all in other list.
-		bool sameElements = thisChildren.Count == argumentChildren.Count && !thisChildren.Except(argumentChildren).Any();
-		return sameElements;
+		return thisChildren.Count == argumentChildren.Count && !thisChildren.Except(argumentChildren).Any();
 	}
 
 	/// <summary>

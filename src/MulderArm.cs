@@ -173,8 +173,7 @@ public class MulderArm : MonoBehaviour {
 		Singleton<InputManager>.Instance.OnTouch += AutoClose;
 
 		// Know how to scale movement
-		int iconsCount = 0;
-		iconsCount = guiItemContainer.IconsList.Count;
+		int iconsCount = guiItemContainer.IconsList.Count;
 		if(iconsCount == 0) {
 			// An empty coat still opens far enough for one slot.
 			iconsCount = 1;

@@ -4,8 +4,7 @@ public class NodeText : MonoBehaviour
 {
     public void Text(string text)
     {
-        TextMesh textMesh = SetTextMesh();
-        textMesh.text = text;
+        SetTextMesh().text = text;
     }
 
     public TextMesh getTextMesh(TextMesh textMesh)

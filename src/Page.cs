@@ -85,8 +85,7 @@ public class Page : MonoBehaviour
             if (nodeContainerList.Count == 4)
             {
                 GposX = -380;
-                float tmp = 80;
-                GposY = tmp;
+                GposY = 80;
             }
 
 
@@ -134,8 +133,7 @@ public class Page : MonoBehaviour
             if (nodeContainerList.Count == 4)
             {
                 GposX = -380;
-                float tmp = 80;
-                GposY = tmp;
+                GposY = 80;
             }
 
             GposY -= 30;

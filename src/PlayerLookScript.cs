@@ -142,9 +142,8 @@ public class PlayerLookScript : MonoBehaviour
     {
         if (!abort)
         {
-            Vector3 temp = originalForward.transform.position;
             // Keeps the horizontal position of the point but uses the height of originalForward.
-            target.y = temp.y;
+            target.y = originalForward.transform.position.y;
             controller.target = currentTarget = target;
 
             StartCoroutine(delayResetView(timeBeforeLookAtResets));
@@ -258,11 +257,9 @@ public class PlayerLookScript : MonoBehaviour
             }
             forceStopInterval = false;
 
-            float currentyTargetY = currentTarget.y;
-            Vector3 orignalForwardPos = originalForward.transform.position;
             // Snaps back to originalForward only when the current target already sits at its
             // height, for example after resetViewToPoint.
-            if (Mathf.Approximately(currentyTargetY, orignalForwardPos.y))
+            if (Mathf.Approximately(currentTarget.y, originalForward.transform.position.y))
             {
                 controller.target = currentTarget = originalForward.transform.position;
             }

@@ -310,8 +310,7 @@ public class SoundManager : MonoBehaviour {
 	//Play a random clip from a specifc group.
 	public void PlayRandomClip (SoundGroup.GROUP soundGroup = SoundGroup.GROUP.Stinger) {
 		// The name goes through PlayClip, so an empty or "0" result plays nothing.
-		string next = SoundGroups[(int)soundGroup].GetRandom();
-		PlayClip(next);
+		PlayClip(SoundGroups[(int)soundGroup].GetRandom());
 	}
 	
 	public void PlayRandomDialogueClip(SoundGroup.GROUP soundGroup, bool important = false) {

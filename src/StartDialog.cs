@@ -21,11 +21,9 @@ public class StartDialog : GameEvent {
     /// under the NPC.
     /// </summary>
     private void Start() {
-        Component comp = gameObject.GetComponent(typeof(NPC));
-
         dialogueCamera = GetComponent<Camera>();
 
-        for (Transform t = gameObject.transform; t != null; t = t.transform.parent) {
+        for (Transform t = gameObject.transform; t != null; t = t.parent) {
             npc = (NPC)t.GetComponent(typeof(NPC));
             if (npc != null) {
                 break;
