@@ -129,7 +129,7 @@ public class DialogueTree : MonoBehaviour
                 new Node()
                 {
                     textID = "turtle_d1_5",
-                    children = new int[]{ -1 },
+                    children = new int[]{ END_DIALOGUE },
                     mood = DialogueAnimator.Mood.Mood1
                 }
             }
@@ -295,7 +295,7 @@ public class DialogueTree : MonoBehaviour
                     new Node()
                     {
                         textID = "turtle_d2_28",
-                        children = new int[] { -1 },
+                        children = new int[] { END_DIALOGUE },
                     }
              }
         },
@@ -326,13 +326,13 @@ public class DialogueTree : MonoBehaviour
                 new Node()
                 {
                     textID = "turtle_d2_25",
-                    children = new int[]{ -1 },
+                    children = new int[]{ END_DIALOGUE },
                     mood = DialogueAnimator.Mood.Mood5
                 },
                 new Node()
                 {
                     textID = "turtle_d2_26",
-                    children = new int[]{ -1 },
+                    children = new int[]{ END_DIALOGUE },
                     mood = DialogueAnimator.Mood.Mood2
                 }
              }
@@ -377,7 +377,7 @@ public class DialogueTree : MonoBehaviour
                 new Node()
                 {
                     textID = "beaver_d1_6",
-                    children = new int[]{ -1 },
+                    children = new int[]{ END_DIALOGUE },
                     mood = DialogueAnimator.Mood.Mood2
                 },
                 new Node()
@@ -426,7 +426,7 @@ public class DialogueTree : MonoBehaviour
                 new Node()
                 {
                     textID = "beaver_d1_15",
-                    children = new int[]{ -1 }
+                    children = new int[]{ END_DIALOGUE }
                 },
                 new Node()
                 {
@@ -458,7 +458,7 @@ public class DialogueTree : MonoBehaviour
                 new Node()
                 {
                     textID = "beaver_d1_21",
-                    children = new int[]{ -1 },
+                    children = new int[]{ END_DIALOGUE },
                     mood = DialogueAnimator.Mood.Mood4
                 }
             }
@@ -688,7 +688,7 @@ public class DialogueTree : MonoBehaviour
                 new Node()
                 {
                     textID = "beaver_d2_40",
-                    children = new int[]{ -1 },
+                    children = new int[]{ END_DIALOGUE },
                     mood = DialogueAnimator.Mood.Mood4
                 }
              }
@@ -702,7 +702,7 @@ public class DialogueTree : MonoBehaviour
                 new Node()
                 {
                     textID = "beaver_d3_0",
-                    children = new int[]{ -1 },
+                    children = new int[]{ END_DIALOGUE },
                     mood = DialogueAnimator.Mood.Mood1
                 }
              }
@@ -828,7 +828,7 @@ public class DialogueTree : MonoBehaviour
                 new Node()
                 {
                     textID = "beaver_d4_21",
-                    children = new int[]{ -1 },
+                    children = new int[]{ END_DIALOGUE },
                     mood = DialogueAnimator.Mood.Mood1
                 },
                 new Node()
@@ -844,7 +844,7 @@ public class DialogueTree : MonoBehaviour
                 new Node()
                 {
                     textID = "beaver_d4_24",
-                    children = new int[]{ -1 },
+                    children = new int[]{ END_DIALOGUE },
                     mood = DialogueAnimator.Mood.Mood3
                 }
             }
@@ -869,7 +869,7 @@ public class DialogueTree : MonoBehaviour
                 new Node()
                 {
                     textID = "beaver_d5_2",
-                    children = new int[]{ -1 },
+                    children = new int[]{ END_DIALOGUE },
                     mood = DialogueAnimator.Mood.Mood4
                 }
              }
@@ -986,7 +986,7 @@ public class DialogueTree : MonoBehaviour
                 new Node()
                 {
                     textID = "beaver_d6_19",
-                    children = new int[]{ -1 },
+                    children = new int[]{ END_DIALOGUE },
                     mood = DialogueAnimator.Mood.Mood1
                 }
             }
@@ -1032,7 +1032,7 @@ public class DialogueTree : MonoBehaviour
                 new Node()
                 {
                     textID = "beaver_d7_6",
-                    children = new int[]{ -1 },
+                    children = new int[]{ END_DIALOGUE },
                     mood = DialogueAnimator.Mood.Mood4
                 }
             }
@@ -1046,7 +1046,7 @@ public class DialogueTree : MonoBehaviour
                 new Node()
                 {
                     textID = "beaver_d8_0",
-                    children = new int[]{ -1 },
+                    children = new int[]{ END_DIALOGUE },
                     mood = DialogueAnimator.Mood.Mood1
                 }
              }
@@ -1061,7 +1061,7 @@ public class DialogueTree : MonoBehaviour
                 {
                     // Shares its key with Beaver_Dialogue_1's opening line.
                     textID = "beaver_d1_0",
-                    children = new int[]{ -1 },
+                    children = new int[]{ END_DIALOGUE },
                     mood = DialogueAnimator.Mood.Mood1
                 }
              }
@@ -1185,12 +1185,12 @@ public class DialogueTree : MonoBehaviour
                 new Node()
                 {
                     textID = "rat_d1_21",
-                    children = new int[]{ -1 }
+                    children = new int[]{ END_DIALOGUE }
                 },
                 new Node()
                 {
                     textID = "rat_d1_22",
-                    children = new int[]{ -1 }
+                    children = new int[]{ END_DIALOGUE }
                 },
             }
         },
@@ -1203,7 +1203,7 @@ public class DialogueTree : MonoBehaviour
                 new Node()
                 {
                     textID = "rat_d2_0",
-                    children = new int[]{ -1 },
+                    children = new int[]{ END_DIALOGUE },
                     mood = DialogueAnimator.Mood.Mood1
                 }
              } 
@@ -1389,7 +1389,7 @@ public class DialogueTree : MonoBehaviour
                 new Node()
                 {
                     textID = "rat_d3_32",
-                    children = new int[]{ -1 },
+                    children = new int[]{ END_DIALOGUE },
                     mood = DialogueAnimator.Mood.Mood3
                 }
             }
@@ -1404,7 +1404,7 @@ public class DialogueTree : MonoBehaviour
                 {
                     // Shares its key with the last line of Rat_Dialogue_3.
                     textID = "rat_d3_32",
-                    children = new int[]{ -1 },
+                    children = new int[]{ END_DIALOGUE },
                     mood = DialogueAnimator.Mood.Mood1
                 }
              } 
@@ -1634,7 +1634,7 @@ public class DialogueTree : MonoBehaviour
                 new Node()
                 {
                     textID = "pig_d2_19",
-                    children = new int[]{ -1 }
+                    children = new int[]{ END_DIALOGUE }
                 }
             }
         },
@@ -1707,7 +1707,7 @@ public class DialogueTree : MonoBehaviour
                 new Node()
                 {
                     textID = "pig_d3_11",
-                    children = new int[]{-1},
+                    children = new int[]{END_DIALOGUE},
                     mood = DialogueAnimator.Mood.Mood3
                 }
             }
@@ -1721,7 +1721,7 @@ public class DialogueTree : MonoBehaviour
                 {
                     // Shares its key with Pig_Dialogue_2's opening line.
                     textID = "pig_d2_0",
-                    children = new int[]{-1},
+                    children = new int[]{END_DIALOGUE},
                     mood = DialogueAnimator.Mood.Mood1
                 }
             }
@@ -1735,7 +1735,7 @@ public class DialogueTree : MonoBehaviour
                 {
                     // Shares its key with Pig_Dialogue_3's opening line.
                     textID = "pig_d3_0",
-                    children = new int[]{-1},
+                    children = new int[]{END_DIALOGUE},
                     mood = DialogueAnimator.Mood.Mood1
                 }
             }
@@ -1773,8 +1773,8 @@ public class DialogueTree : MonoBehaviour
 	void Start () 
     {
 		currentNode = 0;
-        // -1 matches END_DIALOGUE, meaning no conversation is active yet.
-        currentDialogue = -1;
+        // END_DIALOGUE here means that no conversation is active yet.
+        currentDialogue = END_DIALOGUE;
 
         // Looked up once at start. If no Player-tagged object exists, player stays null and is
         // passed that way to events.
@@ -1926,7 +1926,7 @@ public class DialogueTree : MonoBehaviour
             GameAnalyticsManager.Instance.DialogSelect(currentConversation.nodes[choice].textID);
           
         // Only the first child is checked for the end marker. A terminal node must therefore list
-        // -1 first, as all nodes here do with { -1 }. The node's events have already run above,
+        // END_DIALOGUE first, as all nodes here do with { END_DIALOGUE }. The node's events have already run above,
         // but the mood and seen updates below are skipped.
         if (currentConversation.nodes[choice].children[0] == END_DIALOGUE)
         {
@@ -1979,7 +1979,7 @@ public class DialogueTree : MonoBehaviour
     /// </summary>
     public void EndDialogue()
     {
-        // currentDialogue is set to -1, the same value Start uses for "no conversation".
+        // currentDialogue is set to END_DIALOGUE, the same value Start uses for "no conversation".
         // currentConversation is not cleared, so CurrentDialogue still returns the last
         // conversation's name.
         currentDialogue = END_DIALOGUE;
@@ -2064,7 +2064,7 @@ public class DialogueTree : MonoBehaviour
 
     /// <summary>
     /// One line of a conversation. children holds indices into the same conversation's nodes list.
-    /// A single child means "continue", several mean reply options, and a first child of -1 ends
+    /// A single child means "continue", several mean reply options, and a first child of END_DIALOGUE ends
     /// the conversation. Indices may point backwards to form loops, as turtle_d2_27 and pig_d1_18
     /// do.
     /// </summary>

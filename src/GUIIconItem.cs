@@ -168,9 +168,9 @@ public class GUIIconItem : MonoBehaviour {
 			// Use gray texture to create a static icon
 			SpriteRenderer spriteRenderer = staticIcon.GetComponent<SpriteRenderer>();
 			Texture2D texture = guiItem.GrayIcon;
-			// A pivot of 0.5, 0.5 centres the sprite, and 150 pixels per unit sets its world size
+			// A pivot of 0.5, 0.5 centres the sprite, and pixelSize (150) pixels per unit sets its world size
 			// from the texture size.
-			Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f), 150.0f);
+			Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f), ExtendableTrenchcoat.pixelSize);
 			spriteRenderer.sprite = sprite;
 
 			// Non rotating icon and moving icon

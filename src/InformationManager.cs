@@ -31,8 +31,8 @@ public class InformationManager : Singleton<InformationManager> {
     public const string LANG_KEY = "language";
 
     void Start() {
-        // -1 keeps the screen from sleeping during play.
-        Screen.sleepTimeout = -1;
+        // Keeps the screen from sleeping during play.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         // Every event starts false; Add throws if Start runs twice on the same instance.
         foreach (InformationEvent e in Enum.GetValues(typeof(InformationEvent)))
         {
