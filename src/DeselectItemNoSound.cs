@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Same steps as DeselectItem; any difference in sound is inside the called methods.
+/// Same steps as DeselectItem, through the same methods; it silences nothing itself.
 /// </summary>
 public class DeselectItemNoSound : GameEvent
 {

@@ -160,7 +160,7 @@ public class DialogueButton : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the chosen sprite in red for 0.1 s, then hides the background before reporting the
+    /// Shows the chosen sprite with red text for 0.1 s, then hides the background before reporting the
     /// answer.
     /// </summary>
     IEnumerator FlickerGUI()

@@ -307,8 +307,8 @@ public class DialogueTree : MonoBehaviour
              {
                 new Node()
                 {
-                    // Reuses Turtle_Dialogue_2's text keys 21 to 26 with its own indices, so
-                    // branch targets here differ from the original tree.
+                    // Reuses Turtle_Dialogue_2's text keys 21 and 23 to 26 with its own indices, so
+                    // branch targets here differ from those in Turtle_Dialogue_2.
                     textID = "turtle_d2_21",
                     children = new int[]{ 1, 2 },
                     mood = DialogueAnimator.Mood.Mood4
@@ -1847,16 +1847,16 @@ public class DialogueTree : MonoBehaviour
         playerTalking = !playerTalking;
 
         // A node with several children is shown in two calls. The first call
-        // (dialogueBeforeOptions true) returns the line plus the reply options. The second call
-        // (flag false) returns only the line again, and flips the flag back. With a single child,
-        // only the line is returned and no options are offered.
+        // (dialogueBeforeOptions true) returns only the line and clears the flag. The second call
+        // (flag false) returns the line again plus the reply options, and sets the flag back. With
+        // a single child, only the line is returned and no options are offered.
         if (currentConversation.nodes[currentNode].children.Length > 1)
         {
             if (dialogueBeforeOptions)
             {
                 dialogueBeforeOptions = false;
                 // Undoes the toggle made after the line was built, so the same speaker keeps
-                // talking on this repeat pass of a branching node.
+                // talking on the repeat pass of this branching node that follows.
                 playerTalking = !playerTalking;
 
                 // Rebuilds the first pair with the same key and value it already had, so output is

@@ -232,8 +232,9 @@ public class GUIIconItem : MonoBehaviour {
 	/// <param name="onGui">If set to <c>true</c> on gui.</param>
 	private void HandleInputManagerInstanceOnTap(GameObject go, Vector3 v, bool onGui)
 	{
-		// A tap on this icon first closes any open coat arm, then may show a full-size picture for
-		// certain item names before playing the examine text.
+		// A tap on this icon first cancels any item in use (deselects it and puts dragged icons
+		// back), then may show a full-size picture for certain item names before playing the
+		// examine text.
 		if(go == this.gameObject) {
 			// Destroying arm
 			trenchcoat.CancelInUseItems();

@@ -90,7 +90,8 @@ public class GUIStateIntro : GUIState
 	private void CurrentPictureDone()
 	{
 		// Once current has run past the end, the last frame's fadeSpeed sets the timing; if the
-		// sequence was interrupted, the frame being shown sets it.
+		// sequence was interrupted earlier, frames[current] sets it, which by now is the frame
+		// after the interrupted one.
 		if (current >= frames.Count)
 		{
 			StartCoroutine(WaitForFadeOut());

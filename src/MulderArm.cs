@@ -101,8 +101,8 @@ public class MulderArm : MonoBehaviour {
 
 			// Make sure not to divide by zero
 			if(this.journeyLength != 0f && !float.IsNaN(this.journeyLength)) {
-				// Unlike Quaternion.Lerp above, Vector3.Lerp clamps, so overshoot holds at
-				// endMarker and the equality check below can end the animation.
+				// Vector3.Lerp clamps, so overshoot holds at endMarker and the equality check
+				// below can end the animation.
 				float fractionOfJourney = distCovered / this.journeyLength;
 				if(!float.IsNaN(fractionOfJourney)) {
 					// Move arm
