@@ -60,7 +60,7 @@ public class FinalCamTransitionSprites : GameEvent
                 alpha_f1rst = 0.0f;
                 state = 3;
 
-                StartCoroutine(delayStart2(waitAfterF1rstFade));
+                StartCoroutine(delayStartPaperFire(waitAfterF1rstFade));
             }
 
             // Alpha is written to this renderer's own material copy.
@@ -90,7 +90,7 @@ public class FinalCamTransitionSprites : GameEvent
         state = 2;
     }
 
-    private IEnumerator delayStart2(float waitTime)
+    private IEnumerator delayStartPaperFire(float waitTime)
     {
         yield return new WaitForSeconds(waitTime);
 
