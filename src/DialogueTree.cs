@@ -1926,8 +1926,8 @@ public class DialogueTree : MonoBehaviour
             GameAnalyticsManager.Instance.DialogSelect(currentConversation.nodes[choice].textID);
           
         // Only the first child is checked for the end marker. A terminal node must therefore list
-        // END_DIALOGUE first, as all nodes here do with { END_DIALOGUE }. The node's events have already run above,
-        // but the mood and seen updates below are skipped.
+        // END_DIALOGUE first, as all nodes here do with { END_DIALOGUE }. The node's events have
+        // already run above, but the mood and seen updates below are skipped.
         if (currentConversation.nodes[choice].children[0] == END_DIALOGUE)
         {
             EndDialogue();
@@ -2064,9 +2064,9 @@ public class DialogueTree : MonoBehaviour
 
     /// <summary>
     /// One line of a conversation. children holds indices into the same conversation's nodes list.
-    /// A single child means "continue", several mean reply options, and a first child of END_DIALOGUE ends
-    /// the conversation. Indices may point backwards to form loops, as turtle_d2_27 and pig_d1_18
-    /// do.
+    /// A single child means "continue", several mean reply options, and a first child of
+    /// END_DIALOGUE ends the conversation. Indices may point backwards to form loops, as
+    /// turtle_d2_27 and pig_d1_18 do.
     /// </summary>
     [System.Serializable]
     private class Node
